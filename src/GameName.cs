@@ -1,0 +1,12 @@
+using UnityEngine;
+using BestHTTP;
+using Jalvatix.Socket;
+using Protocol;
+
+/// <summary>
+/// Only holds a reference to the input field.
+/// </summary>
+public class GameName : MonoBehaviour
+{
+    [SerializeField] GameObject InputField;
+}
