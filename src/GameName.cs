@@ -1,7 +1,6 @@
 using UnityEngine;
 using BestHTTP;
 using Jalvatix.Socket;
-using Protocol;
 
 /// <summary>
 /// Only holds a reference to the input field.

@@ -1,4 +1,3 @@
-using SocketIO;
 
 /// <summary>
 /// User profile fields inside a player entry of a table-info event.

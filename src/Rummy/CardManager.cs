@@ -479,11 +479,11 @@ namespace Rummy
                 {
                     if (PlayerController.Inst._gameState.Equals(GameState.CardDiscard) && count == 13)
                     {
-                        StartCoroutine(PlayingUI.Inst.ShowAlertMsg("Please pick-up card first", 200, 3f));
+                        StartCoroutine(PlayingUI.Inst.ShowAlertMsg("Please pick-up card first", 200, 3f, true));
                     }
                     if (PlayerController.Inst._gameState.Equals(GameState.CardPick))
                     {
-                        StartCoroutine(PlayingUI.Inst.ShowAlertMsg("Please pick-up card first", 200, 3f));
+                        StartCoroutine(PlayingUI.Inst.ShowAlertMsg("Please pick-up card first", 200, 3f, true));
                     }
                      // CardArranging is raised before the snap-back tween and the rearrangement
                      // that follows 0.2 s later, which leaves time for the 0.1 s move.

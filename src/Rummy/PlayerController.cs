@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Threading.Tasks;
-using SocketIO;
 
 namespace Rummy
 {
@@ -1336,7 +1335,7 @@ namespace Rummy
                         // exit at once.
                         if (Application.platform == RuntimePlatform.IPhonePlayer)
                         {
-                            GameModeManager.Inst.PrivaDor11LogoLoader.SetActive(true);
+                            GameModeManager.Inst.PribeVoLogoLoader.SetActive(true);
                             CallbackTarget.Instance.Invoke("OnClickExit", 0.5f);
                         }
                         else

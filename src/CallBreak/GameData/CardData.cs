@@ -1,5 +1,5 @@
 using UnityEngine;
-using static CallBreak.States;
+using CallBreak.States;
 
 namespace CallBreak.GameData
 {

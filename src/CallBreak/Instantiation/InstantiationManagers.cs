@@ -1,5 +1,5 @@
 using UnityEngine;
-using CallBreak.Interfaces.Spawners;
+using Interfaces.Spawners;
 
 namespace CallBreak.Instantiation
 {

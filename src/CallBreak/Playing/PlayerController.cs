@@ -1,4 +1,3 @@
-using CallBreak.AudioController;
 using CallBreak.CardHouse;
 using CallBreak.GamePlay;
 using CallBreak.Socket;

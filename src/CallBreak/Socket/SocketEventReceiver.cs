@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using CallBreak.States;
 using CallBreak.GamePlay;
 using CallBreak;
-using static CallBreak.SoundType;
+using CallBreak.SoundType;
 using CallBreak.CardHouse;
 using System.Linq;
 using CallBreak.Playing;
@@ -131,7 +131,7 @@ namespace CallBreak.Socket
                     SetPopupData(jSONData);
                     // The alert text is set before the popup opens, so the popup shows the new
                     // message.
-                    GameManager.Instance.OpenAlertPopup();
+                    CallBreak.GamePlay.GameManager.Instance.OpenAlertPopup();
                     break;
 
                 default:

@@ -1,0 +1,71 @@
+// Stands in for the scenes of the asset bundles (and the shell scene, build index 0): each builds what the
+// game's scene holds and the code does not create itself. Everything else comes from the inspector fill and
+// the open placeholders of the engine stand-in.
+using StandIn;
+using UnityEngine;
+
+public static partial class GameScenes
+{
+    public const string Shell = "Shell";
+
+    public static void RegisterAll()
+    {
+        Scenes.Register(Shell, BuildShell);
+        Scenes.Register("Ludo", BuildLudo);
+        Scenes.Register("Callbreak", BuildCallbreak);
+        Scenes.Register("Rummy", BuildRummy);
+        Scenes.Register("Jalvatix", BuildJalvatix);
+    }
+
+    /// <summary>A root object named after its component (as the code finds it), holding that component.</summary>
+    static T Add<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+
+    static void BuildShell()
+    {
+        Add<CallbackTarget>();
+        Add<FrameRateSetter>();
+        Add<DontDestroyOnLoad>();
+    }
+
+    static void BuildLudo()
+    {
+        Add<Socket_Connection>();
+        Add<LudoLoading>();
+        Add<UIManager>();
+        Add<SocketEventReceiverPlaying>();
+        Add<DefaultPopup>();
+        Add<Socket_EventManager>();
+        Add<Socket_EventReceiver>();
+        Add<EventManager>();
+        Add<SignalManager>();
+    }
+
+    static void BuildCallbreak()
+    {
+        var socket = Add<CallBreak.Socket.SocketConnection>();
+        socket.gameObject.AddComponent<CallBreak.Socket.SocketHandler>();
+        Add<CallBreak.GamePlay.CallbreakLoading>();
+        Add<CallBreak.Socket.SocketEventManager>();
+        Add<CallBreak.Socket.SocketEventReceiver>();
+        Add<CallBreak.EventManager>();
+        Add<CallBreak.GamePlay.GameController>();
+        Add<CallBreak.GamePlay.GameManager>();
+        Add<CallBreak.GamePlay.SignalManager>();
+    }
+
+    static void BuildRummy()
+    {
+        Add<Rummy.ELDAVEXConfig>();
+        Add<Rummy.SocketHendler>();
+        Add<Rummy.PreLoader>();
+        Add<Rummy.GameModeManager>();
+        Add<Rummy.SignalManager>();
+        Add<Rummy.ErrorMessage>();
+        Add<Rummy.GameManager>();
+    }
+
+    static void BuildJalvatix()
+    {
+        Add<Jalvatix.Socket.SocketConnection>();
+    }
+}

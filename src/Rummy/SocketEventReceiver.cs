@@ -1,0 +1,325 @@
+// Rummy's message dispatcher: hands each server message from SocketHendler.OnSocketResponse to its handler by "en".
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Rummy
+{
+    /// <summary>
+    /// Routes each decrypted server message ({"en": name, "data": {...}}) to the handler of that
+    /// event. Lobby replies are handled at once. Table messages that come before the table scene
+    /// has seated the players are queued in GameManager.RemainingEventList, which
+    /// PlayerController.Start replays through ReceiveData.
+    ///
+    /// The table message "GTI" carries the joined table; its "data" holds:
+    /// _id, table_name, theme, bv, tst, gt ("Point", "Pool", "Deal", "Raise" or "Classic"),
+    /// mode ("cash", "practice" or "friend"), pi (one entry per seat, {} for an empty seat, each
+    /// as a "JT" player), and when they apply pt (pool points, or number of deals), prize,
+    /// round, next, maxbv, private (1 for a private table) and creator (its creator's uid).
+    /// The rest of "data" is what a rejoin needs (see PlayerController.ManageTableState).
+    /// </summary>
+    public class SocketEventReceiver : MonoBehaviour
+    {
+        public static SocketEventReceiver Inst;
+
+        void Awake()
+        {
+            if (Inst == null)
+            {
+                Inst = this;
+                DontDestroyOnLoad(gameObject);
+            }
+            else if (Inst != this)
+            {
+                Destroy(gameObject);
+            }
+        }
+
+        void OnEnable()
+        {
+            if (Inst == this)
+            {
+                SocketHendler.OnSocketResponse += ReceiveData;
+            }
+        }
+
+        void OnDisable()
+        {
+            SocketHendler.OnSocketResponse -= ReceiveData;
+        }
+
+        internal void ReceiveData(JSONObject message)
+        {
+            string en = message.GetField("en").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
+            JSONObject data = message.GetField("data");
+            Debug.Log("<color=green>RECEIVE : </color>" + en + " : " + message.Print());
+
+            switch (en)
+            {
+                case "SignUp":
+                    OnSignUp(data);
+                    return;
+                case "GTI":
+                    OnTableInfo(message);
+                    return;
+                case "DGS":
+                    Setting.Inst.SetSoundAndVibration(data);
+                    return;
+                case "MP":
+                    ProfileController.Inst.OpenProfileScreen(data);
+                    return;
+                case "GAB":
+                    WalletScreen.Inst.OpenWalletDataScreen(data);
+                    return;
+                case "LB":
+                    LeaderBoard.Inst.SetLearderBoardData(data);
+                    return;
+                case "CFDB":
+                    DailyBouns.Inst.ReceiveDataDailyBonus(data);
+                    return;
+                case "DSB":
+                    DailyBonusSpinner.Inst.SpinnerOpen(data);
+                    return;
+                case "GPTC":
+                case "GPTCL":
+                    SelectGame.Inst.SelectGameDataHere(data);
+                    return;
+                case "SINV":
+                    AcceptOrReject.Inst.SetDataOfinviteFriend(data);
+                    return;
+            }
+
+            if (!GameManager.Inst.IsTableUp())
+            {
+                GameManager.Inst.RemainingEventList.Add(message);
+                return;
+            }
+
+            switch (en)
+            {
+                case "JT":
+                    OnJoinTable(data);
+                    break;
+                case "RTS":
+                    GameManager.Inst._tableStatus = "RoundTimerStarted";
+                    TimeManager.Inst.StartNewRoundTimer(int.Parse(Value(data, "Timer")));
+                    break;
+                case "CBV":
+                    GameManager.Inst._tableStatus = "StartDealingCard";
+                    PlayerController.Inst.CollectBootValue(data);
+                    break;
+                case "TOSS":
+                    GameManager.Inst._tableStatus = "StartDealingCard";
+                    PlayerController.Inst.ShowTossCards(data);
+                    break;
+                case "DWC":
+                    GameManager.Inst._tableStatus = "CardsDealt";
+                    CardManager.Inst.ShowDealerAndWildCard(data);
+                    break;
+                case "SMC":
+                    GameManager.Inst._tableStatus = "CardsDealt";
+                    PlayerController.Inst.SetCardAndStartGame(data);
+                    break;
+                case "UTS":
+                    GameManager.Inst._tableStatus = "RoundStarted";
+                    PlayerController.Inst.SetAndStartUserTurn(data);
+                    break;
+                case "USTS":
+                    PlayerController.Inst.SetAndStartSecondaryTimer(data);
+                    break;
+                case "UTO":
+                    CardManager.Inst.OnReceiveUserTimeOut(data);
+                    break;
+                case "PFCD":
+                    CardManager.Inst.OnReceivePickCardFromCloseDeck(data);
+                    break;
+                case "PFOD":
+                    CardManager.Inst.OnReceivePickCardFromOpenDeck(data);
+                    break;
+                case "DSCRD":
+                    CardManager.Inst.OnReceiveDiscardCard(data);
+                    break;
+                case "DC":
+                    CardManager.Inst.OnReceiveDicardedCard(data);
+                    break;
+                case "FNS":
+                    GameManager.Inst._tableStatus = "Finished";
+                    CardManager.Inst.OnReceiveFinishCard(data);
+                    break;
+                case "DECL":
+                    CardManager.Inst.OnReceiveDeclare(data);
+                    break;
+                case "INDECL":
+                    PlayerController.Inst.OnInvalidDeclare(data);
+                    break;
+                case "DRC":
+                    PlayerController.Inst.OnReceiveUserDrop(data);
+                    break;
+                case "LT":
+                    PlayerController.Inst.OnReceiveLeaveTable(data);
+                    break;
+                case "STNDUP":
+                    PlayerController.Inst.OnReceiveUserStandUp(data);
+                    break;
+                case "JNBK":
+                    PlayerController.Inst.OnReceiveJoinBack(data);
+                    // The one who sits down again gets the whole table, and is seated anew from it.
+                    if (data.HasField("pi"))
+                    {
+                        PlayerController.Inst.SitUserOnExistingTable(message);
+                    }
+                    break;
+                case "UPC":
+                    PlayerController.Inst.UpdateUserPlayingCash(data);
+                    break;
+                case "UTC":
+                    PlayerController.Inst.UpdateUserChipsOnTable(data);
+                    break;
+                case "WD":
+                    GameManager.Inst._tableStatus = Value(data, "tst");
+                    GameManager.Inst.RoundStatus = GameManager.Inst._tableStatus.Equals("roundWinnerDeclared") ? "newround" : "newgame";
+                    StartCoroutine(WinningUi.Inst.OnReceiveWinningData(data, "WinningData"));
+                    break;
+                case "LASTDEAL":
+                    StartCoroutine(WinningUi.Inst.OnReceiveWinningData(data, "LastDeal"));
+                    break;
+                case "GBL":
+                    InviteFriend.Inst.SetInviteFriendData(data);
+                    break;
+                case "SWINF":
+                    Settings.Inst.OnReceiveSwitchTableInfo(data);
+                    break;
+                case "REFRESH":
+                    Settings.Inst.OnReceiveRefreshGame(data);
+                    break;
+                case "GPTI":
+                    GameInformation.Inst.SetImformation(data);
+                    break;
+                case "RPD":
+                    ReportAProlem.Inst.SetReport(data);
+                    break;
+                case "GS":
+                    GameSettingsSound.Inst.SetSound(data);
+                    break;
+                default:
+                    Debug.Log("No handler for event " + en);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The sign-up reply: my id, name, picture and balances ("uid", "un", "pp", "Chips",
+        /// "totalCash").
+        /// </summary>
+        void OnSignUp(JSONObject data)
+        {
+            UserData profile = GameManager.Inst._userProfile;
+            profile.UserId = Value(data, "uid");
+            profile.UserName = Value(data, "un");
+            profile.UserProfilePicture = Value(data, "pp");
+            profile.Chips = double.Parse(Value(data, "Chips"));
+            profile.Rs = double.Parse(Value(data, "totalCash"));
+            if (DashBoard.Inst != null)
+            {
+                DashBoard.Inst.UserTxt.text = profile.UserName;
+            }
+        }
+
+        /// <summary>
+        /// The joined table: stores it, and brings up the table scene, or rebuilds the table when
+        /// it is already up (a rejoin or a switched table).
+        /// </summary>
+        void OnTableInfo(JSONObject message)
+        {
+            JSONObject data = message.GetField("data");
+            GameManager manager = GameManager.Inst;
+
+            GameModeManager.Inst.SetGameMode(Value(data, "gt"));
+            switch (Value(data, "mode"))
+            {
+                case "cash":
+                    GlobalClass.Inst.gameMode = GameMode.CASH;
+                    break;
+                case "practice":
+                    GlobalClass.Inst.gameMode = GameMode.PRACTICE;
+                    break;
+                case "friend":
+                    GlobalClass.Inst.gameMode = GameMode.PLAYWITHFRIEND;
+                    break;
+            }
+            manager._gameMode = GameModeType.Normal;
+
+            TableInfo table = new TableInfo();
+            table.TableId = Value(data, "_id");
+            table.TableName = Value(data, "table_name");
+            table.TableTheme = Value(data, "theme");
+            table.BootValue = double.Parse(Value(data, "bv"));
+            if (data.HasField("prize"))
+            {
+                table._poolRummyPrizeValue = double.Parse(Value(data, "prize"));
+            }
+            if (data.HasField("next"))
+            {
+                table.RaiseNextValue = float.Parse(Value(data, "next"));
+            }
+            if (data.HasField("maxbv"))
+            {
+                table.RaiseMaxValue = float.Parse(Value(data, "maxbv"));
+            }
+            manager._tableInfo = table;
+
+            if (data.HasField("pt"))
+            {
+                if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.POOL_RUMMY))
+                {
+                    manager.poolRummyPoint = int.Parse(Value(data, "pt"));
+                }
+                else if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.DEALS_RUMMY))
+                {
+                    manager.numberOfDeals = Value(data, "pt");
+                }
+            }
+            if (data.HasField("round"))
+            {
+                manager.PlayingTableRound = Value(data, "round");
+            }
+            manager.IsPrivateTable = data.HasField("private") ? int.Parse(Value(data, "private")) : 0;
+            manager.TableCreater = data.HasField("creator") ? Value(data, "creator") : "";
+            manager._tableStatus = Value(data, "tst");
+            manager.SetMySeatIndex(data);
+            manager.GetTableInfo = message;
+
+            if (manager.IsTableUp())
+            {
+                PlayingUI.Inst.SetTableBetValue(table.BootValue, table.TableName);
+                PlayerController.Inst.SitUserOnExistingTable(message);
+                return;
+            }
+            // A table with a round under way is built from the whole message, as on a rejoin.
+            manager.isFromRejoin = !manager._tableStatus.Equals("");
+            if (PlayerController.Inst == null)
+            {
+                manager.isSitOnTable = false;
+                SceneManager.LoadScene("Rummy");
+            }
+        }
+
+        /// <summary>
+        /// A player sits down: counts them in if they were not seated yet, then seats them.
+        /// </summary>
+        void OnJoinTable(JSONObject data)
+        {
+            string uid = Value(data, "uid");
+            if (PlayerController.Inst.playerList.Find(x => x._seatStatus.Equals(SeatStatus.Allowed) && uid.Equals(x._playerDetails.userId)) == null)
+            {
+                GameManager.Inst.AvailablePlayer++;
+            }
+            PlayerController.Inst.SetAndSitPlayerOnTable(data);
+        }
+
+        static string Value(JSONObject data, string key)
+        {
+            return data.GetField(key).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
+        }
+    }
+}
