@@ -26,46 +26,4 @@ public static partial class GameScenes
         Add<FrameRateSetter>();
         Add<DontDestroyOnLoad>();
     }
-
-    static void BuildLudo()
-    {
-        Add<Socket_Connection>();
-        Add<LudoLoading>();
-        Add<UIManager>();
-        Add<SocketEventReceiverPlaying>();
-        Add<DefaultPopup>();
-        Add<Socket_EventManager>();
-        Add<Socket_EventReceiver>();
-        Add<EventManager>();
-        Add<SignalManager>();
-    }
-
-    static void BuildCallbreak()
-    {
-        var socket = Add<CallBreak.Socket.SocketConnection>();
-        socket.gameObject.AddComponent<CallBreak.Socket.SocketHandler>();
-        Add<CallBreak.GamePlay.CallbreakLoading>();
-        Add<CallBreak.Socket.SocketEventManager>();
-        Add<CallBreak.Socket.SocketEventReceiver>();
-        Add<CallBreak.EventManager>();
-        Add<CallBreak.GamePlay.GameController>();
-        Add<CallBreak.GamePlay.GameManager>();
-        Add<CallBreak.GamePlay.SignalManager>();
-    }
-
-    static void BuildRummy()
-    {
-        Add<Rummy.ELDAVEXConfig>();
-        Add<Rummy.SocketHendler>();
-        Add<Rummy.PreLoader>();
-        Add<Rummy.GameModeManager>();
-        Add<Rummy.SignalManager>();
-        Add<Rummy.ErrorMessage>();
-        Add<Rummy.GameManager>();
-    }
-
-    static void BuildJalvatix()
-    {
-        Add<Jalvatix.Socket.SocketConnection>();
-    }
 }

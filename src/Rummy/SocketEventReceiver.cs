@@ -297,9 +297,9 @@ namespace Rummy
             }
             // A table with a round under way is built from the whole message, as on a rejoin.
             manager.isFromRejoin = !manager._tableStatus.Equals("");
+            manager.isSitOnTable = false;
             if (PlayerController.Inst == null)
             {
-                manager.isSitOnTable = false;
                 SceneManager.LoadScene("Rummy");
             }
         }
