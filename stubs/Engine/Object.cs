@@ -12,12 +12,12 @@ namespace UnityEngine
     {
         static int nextId;
         readonly int id = ++nextId;
+
+        internal int Id => id;
         internal bool destroyed;
         string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
-
-        public int GetInstanceID() => id;
 
         internal bool Alive => !destroyed;
 
@@ -89,11 +89,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false) { }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool asAsset)
         {
             this.name = name;
@@ -133,8 +128,6 @@ namespace UnityEngine
             if (found != null || destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return found;
             return Runtime.Add(this, type, true);
         }
-
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && c.Alive);
 
         public bool TryGetComponent<T>(out T component)
         {
@@ -190,8 +183,6 @@ namespace UnityEngine
 
         static GameObject Placeholder(string name) => new GameObject(name) { placeholder = true };
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
@@ -209,7 +200,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
-        public Component GetComponent(string type) => owner.GetComponent(type);
         public bool TryGetComponent<T>(out T component) => owner.TryGetComponent(out component);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
@@ -243,9 +233,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
-
-        public Coroutine StartCoroutine(string methodName) =>
-            Runtime.StartCoroutine(this, (IEnumerator)Runtime.Method(GetType(), methodName, 0).Invoke(this, null));
 
         public void StopCoroutine(Coroutine routine) => Runtime.StopCoroutine(this, routine, null);
         public void StopCoroutine(IEnumerator routine) => Runtime.StopCoroutine(this, null, routine);

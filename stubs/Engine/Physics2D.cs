@@ -153,7 +153,7 @@ namespace StandIn
 
         static long Key(Collider2D a, Collider2D b)
         {
-            long x = a.GetInstanceID(), y = b.GetInstanceID();
+            long x = a.Id, y = b.Id;
             return x < y ? (x << 32) | (uint)y : (y << 32) | (uint)x;
         }
 
