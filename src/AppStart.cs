@@ -29,8 +29,9 @@ public class AppStart : MonoBehaviour
 
         if (!string.IsNullOrEmpty(username) && !string.IsNullOrWhiteSpace(username))
         {
-            // Sends the name built by the socket class, not the username field; the field only
-            // gates whether anything is sent.
+            // The socket class builds the sign-up from the player data's name, so the typed name
+            // is put there first.
+            CallbackTarget.Instance.signUpData.user_name = username;
             Jalvatix.Socket.SocketConnection.Instance.SendDataToSocket(Jalvatix.Socket.SocketConnection.Instance.Username());
         }
     }

@@ -43,8 +43,7 @@ public class GetSPData
             
 
 
-                // Game_Type is read here before it is updated below, so the rejoin request carries
-                // the previous game type.
+                GS.Inst.userinfo.Game_Type = getSPData.data.gameType;
                 Socket_Connection.Instance.SendDataToServerEnd(
                      Socket_EventManager.Instance.SEND_RJT_DATA(GS.Inst.userinfo.ID,GS.Inst.userinfo.Game_Type));
     
@@ -54,7 +53,6 @@ public class GetSPData
                 SocketEventReceiverPlaying.Inst.UTSreceived = false;
                 SocketEventReceiverPlaying.Inst.MoveEventreceived = false;                
                 GS.Inst.userinfo.Current_Table_ID = tbID;
-                GS.Inst.userinfo.Game_Type = getSPData.data.gameType;
             }
             else
             {

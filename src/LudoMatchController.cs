@@ -79,6 +79,15 @@ public class LudoMatchController : MonoBehaviour
         CancelInvoke("MoveEventNotReceive");
     }
 
+    /// <summary>
+    /// No move and no next turn came from the server in time: the active dice's preloader shows until
+    /// the next MUT or UTS hides it.
+    /// </summary>
+    void MoveEventNotReceive()
+    {
+        GameManager.Inst.GetPlayerSetIndex(ActivePlayer).Dice.GetComponent<LudoDice>().Preloader.transform.localScale = Vector3.one;
+    }
+
     public static void ResetOnRematch()
     {
         ResetBoxProperty?.Invoke();

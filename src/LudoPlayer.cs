@@ -624,4 +624,9 @@ public class LudoPlayer : MonoBehaviour
         Debug.Log("moving from here");
         iTween.MoveTo(this.gameObject, iTween.Hash("position", target, "time", 1.5f, "oncomplete", "oncompletehome"));
     }
+
+    void oncompletehome()
+    {
+        (playerHome.home_point[playerno - 1]).GetComponent<LudoBoxProperty>().CheckKILLORNot(this as LudoPlayer);
+    }
 }

@@ -26,7 +26,7 @@ public class SignalManager : MonoBehaviour
     [SerializeField] private Sprite noNetworkImage;
     public List<Sprite> PlayingPngs = new List<Sprite>();
 
-    internal List<int> PONG_TIMEINTERVAL = new List<int>();
+    internal List<int> PONG_TIMEINTERVAL = new List<int> { 0, 100, 300, 600, 1000 };
 
     private void Awake()
     {

@@ -27,9 +27,8 @@ public class SocketEventReceiverPlaying : MonoBehaviour
 
     internal void GenerateJointPlayer(JSONObject j, string userName, string ImgUrl, int seatIndex, int TCount, string userId, int score)
     {
-        // This checks for a field named by a single space, so the token colour branch runs only
-        // when the payload carries that exact key.
-        bool flag = j.HasField(" ");
+        // A payload with a token colour (private table) recolours your own seat.
+        bool flag = j.HasField("token_color");
         if (flag)
         {
             Players playerSetIndex = GameManager.Inst.GetPlayerSetIndex(seatIndex);
@@ -350,8 +349,8 @@ public class SocketEventReceiverPlaying : MonoBehaviour
                         }
                     }
                 }
-                // auto 
-                if (getRJTGTIData.data.isAuto)
+                // auto: the button toggles, so it is pressed only when auto play is off here
+                if (getRJTGTIData.data.isAuto && !LudoMatchController.Inst.AutoTurn)
                 {
                     aplayer.Dice.GetComponent<LudoDice>().OnClickAutoBtn();
                 }

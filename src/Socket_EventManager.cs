@@ -76,6 +76,7 @@ public class Socket_EventManager : MonoBehaviour
 
         SendData_Heartbeat.AddField("en", "hb");
         Data_Heartbeat.AddField("id", ++SignalManager.Inst.Send_HB_I);
+        SignalManager.Inst.pingTime = new System.DateTimeOffset(System.DateTime.Now).ToUnixTimeMilliseconds();
         SendData_Heartbeat.AddField("data", Data_Heartbeat);
 
         return SendData_Heartbeat;
@@ -187,6 +188,7 @@ public class Socket_EventManager : MonoBehaviour
         Data.AddField("wk", CanKIll);
         Data.AddField("diceValue", LudoMatchController.Inst.dicenumber);
         Data.AddField("token", tokenIndex - 1);
+        Data.AddField("KillAlldata", KillAlldata);
 
         SendData.AddField("data", Data);
         return SendData;

@@ -113,6 +113,7 @@ public class Socket_EventReceiver : MonoBehaviour
             case "hb":
                 // Heartbeats are answered here, and they also pass the rejoin filter above.
                 Socket_Connection.Instance.SocketPingPong();
+                SignalManager.Inst.OnReceiveHB(receivedata.GetField("data"));
                 break;
             case "SIGNUP":
                 SignUp(receivedata);

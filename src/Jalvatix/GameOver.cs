@@ -20,7 +20,7 @@ namespace Jalvatix
             // opponent left.
             if (GameManager.gameManagerInstanance.GetOponentLeft() == false)
             {
-                text.text = SocketConnection.Instance.root.jsonData.gameover.winner.ToUpper() + " Wins";
+                text.text = SocketConnection.Instance.gameover.winner.ToUpper() + " Wins";
             }
             else
             {

@@ -129,6 +129,7 @@ namespace Jalvatix
               // never sent to a later target.
               if (capturedSoldiers.Count > 0 && towerScript.GetAttackedTowersList().Count == 0)
               {
+                  foreach (var soldier in capturedSoldiers) soldier.GetComponent<MoveBoximon>().inUseByCapturedTower = false;
                   capturedSoldiers.Clear(); 
               }
           }
@@ -154,9 +155,9 @@ namespace Jalvatix
                               captured_soldierScript = soldierObj.GetComponent<MoveBoximon>();
                               captured_soldierScript.SetSpawnTower(gameObject, towerScript);
                               captured_soldierScript.SetTargetTower(targetTower, captured_targetTowerScript);
-                              // The flag is set again so the resent soldier still counts as held
-                              // by a captured tower.
-                              captured_soldierScript.inUseByCapturedTower = true;
+                              // Sent on, the soldier is no longer held, so its pool can reuse it
+                              // once it is done.
+                              captured_soldierScript.inUseByCapturedTower = false;
                               // The collision flag is cleared, so the reused soldier starts fresh.
                               captured_soldierScript.collidedWithEnemySoldier = false; 
                               soldierObj.SetActive(true);

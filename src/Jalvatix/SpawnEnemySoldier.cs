@@ -125,6 +125,7 @@ namespace Jalvatix
               // Captives are dropped when nothing is being attacked.
               if (capturedSoldiers.Count > 0 && towerScript.GetAttackedTowersList().Count == 0)
               {
+                  foreach (var soldier in capturedSoldiers) soldier.GetComponent<MoveBoximon>().inUseByCapturedTower = false;
                   capturedSoldiers.Clear();
               }
           }
@@ -153,8 +154,8 @@ namespace Jalvatix
                               // both must be set before SetActive.
                               captured_soldierScript.SetTargetTower(targetTower, captured_targetTowerScript);
                               captured_soldierScript.SetSpawnTower(gameObject, towerScript);
-                              // Marks the soldier as still held by a captured tower.
-                              captured_soldierScript.inUseByCapturedTower = true;
+                              // Sent on, the soldier is no longer held, so its pool can reuse it.
+                              captured_soldierScript.inUseByCapturedTower = false;
                               // The collision flag is cleared so the reused soldier starts fresh.
                               captured_soldierScript.collidedWithEnemySoldier = false; 
                               soldierObj.SetActive(true);

@@ -190,6 +190,7 @@ namespace Jalvatix
         {
             if (capturedSoldiers.Count > 0 && !(towerScript.GetAttackedTowersList().Count > 0))
             {
+                foreach (var soldier in capturedSoldiers) soldier.GetComponent<MoveBoximon>().inUseByCapturedTower = false;
                 capturedSoldiers.Clear();
             }
         }
@@ -213,9 +214,9 @@ namespace Jalvatix
                         captured_soldierScript = soldierObj.GetComponent<MoveBoximon>();
                         captured_soldierScript.SetSpawnTower(gameObject, towerScript);
                         captured_soldierScript.SetTargetTower(targetTower, captured_targetTowerScript);
-                        // Marks the soldier as reused by a capturing tower and resets its
-                        // collision flag before it is reactivated.
-                        captured_soldierScript.inUseByCapturedTower = true;
+                        // Releases the soldier from the capturing tower (its pool can reuse it
+                        // once it is done) and resets its collision flag before it is reactivated.
+                        captured_soldierScript.inUseByCapturedTower = false;
                         captured_soldierScript.collidedWithEnemySoldier = false;
                         soldierObj.SetActive(true);
                     }

@@ -187,6 +187,7 @@ namespace Jalvatix
         {
             if (capturedSoldiers.Count > 0 && !(towerScript.GetAttackedTowersList().Count > 0))
             {
+                foreach (var soldier in capturedSoldiers) soldier.GetComponent<MoveBoximon>().inUseByCapturedTower = false;
                 capturedSoldiers.Clear();
             }
         }
@@ -210,7 +211,7 @@ namespace Jalvatix
                         captured_soldierScript = soldierObj.GetComponent<MoveBoximon>();
                         captured_soldierScript.SetTargetTower(targetTower, captured_targetTowerScript);
                         captured_soldierScript.SetSpawnTower(gameObject, towerScript);
-                        captured_soldierScript.inUseByCapturedTower = true;
+                        captured_soldierScript.inUseByCapturedTower = false;
                         captured_soldierScript.collidedWithEnemySoldier = false;
                         soldierObj.SetActive(true);
                     }

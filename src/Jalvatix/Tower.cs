@@ -74,7 +74,9 @@ namespace Jalvatix
             // the excess is gone.
             numberOfAttacksUsed = inUseLines.Count;
             UpdateAttackLimit();
-            
+            // Idle healing runs once the match has started and stops at the tower's maximum.
+            if (GameManager.gameManagerInstanance.GetGameStart() && health < towerMaxHealth)
+                HealthUpgradeOnIdle();
         }
 
         private void OnMouseDown()

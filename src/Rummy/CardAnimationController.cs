@@ -59,6 +59,7 @@ namespace Rummy
                 Sprite playingCard = GameModeManager.Inst.CardBackImg;
                 cardRect.GetComponent<Image>().sprite = playingCard;
                 cardRect.name = "dealCardPrefab";
+                cardRect.tag = "dealCardPrefab";
                 cardRect.transform.SetParent(startPos.transform, false);
                 Vector3 targetTrans = targetPos.transform.position;
                 // Started before the position is set, so scaling and movement run together from
@@ -96,6 +97,7 @@ namespace Rummy
                 cardRect.transform.localScale = Vector3.one;
                 Sprite playingCard = GameModeManager.Inst.CardBackImg;
                 cardRect.name = "dealCardPrefab";
+                cardRect.tag = "dealCardPrefab";
                 cardRect.GetComponent<Image>().sprite = playingCard;
                 // Expects at least thirteen entries in my13Cards.
                 Vector3 card3DPos = ITLIONGC.Inst.my13Cards[i].transform.position;

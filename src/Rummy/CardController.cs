@@ -37,14 +37,16 @@ namespace Rummy
         }
         private void OnEnable()
         {
-            // The reset handler is subscribed while enabled and removed on disable, so inactive or
-            // destroyed cards are not called by CardManager.ResetNormalCard.
+            // The reset handlers are subscribed while enabled and removed on disable, so inactive or
+            // destroyed cards are not called by CardManager.ResetNormalCard or DragResetCard.
             CardManager.ResetNormalCard += ResetCard;
+            CardManager.DragResetCard += DragResetCard;
         }
 
         private void OnDisable()
         {
             CardManager.ResetNormalCard -= ResetCard;
+            CardManager.DragResetCard -= DragResetCard;
         }
         private void ResetCard()
         {

@@ -1439,8 +1439,8 @@ namespace Rummy
             if (userId == GameManager.Inst._userProfile.UserId && PlayerController.Inst._userStatus != UserStatus.Watching && PlayerController.Inst._userStatus!= UserStatus.StandUp)
             {
                 CardController _card = FindGroupcardForName(cardname);
-                // FindGroupcardForName never returns null (it falls back to a fresh
-                // CardController), so this branch always runs for the local user.
+                // FindGroupcardForName falls back to a fresh CardController, which (made with
+                // new) compares equal to null, so a card no longer in the hand is skipped.
                 if (_card != null)
                 {
                     _card.GetComponent<Canvas>().sortingOrder = -1;
@@ -2661,7 +2661,7 @@ namespace Rummy
                     RectTransform rect = CardPrefab.GetComponent<RectTransform>();
                     _icon.GetComponent<Image>().sprite = GameModeManager.Inst.GetPlayingSprite("valid");
                     _text.GetComponent<Text>().text = "Pure Sequence";
-                    if (!isPureSeq)
+                    if (!isPureImpureSeq)
                     {
                         Debug.Log("isPureImpure::" + isPureImpureSeq);
                         POINT = GroupPoint(cardGroupList);

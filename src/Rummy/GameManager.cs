@@ -72,6 +72,9 @@ namespace Rummy
             {
                 Inst = this;
                 DontDestroyOnLoad(gameObject);
+                // The player is the one the native app names in the player data.
+                _userProfile.UserId = CallbackTarget.Instance.signUpData.user_id;
+                _userProfile.UserName = CallbackTarget.Instance.signUpData.user_name;
             }
             else if (Inst != this)
             {
@@ -89,42 +92,25 @@ namespace Rummy
         }
 
         /// <summary>
-        /// Money as ITLIONGC.format shows it: rounded to two decimals, and past three digits cut
-        /// (not rounded) to one decimal of thousands, lakhs or crores, with no unit: 12345 gives
-        /// "12.3", 250000000 gives "25". It is written here as well since the lobby, which has no
-        /// table, shows money too.
+        /// Money as the table shows it (ITLIONGC.format): past three digits cut to one decimal of
+        /// thousands, lakhs or crores, with no unit: 12345 gives "12.3".
         /// </summary>
         internal string GetFormatedValue(double value)
         {
-            double num = Math.Round(value, 2);
-            int digits = num.ToString().Split('.')[0].Length;
-            float unit;
-            if (digits >= 8)
-            {
-                unit = 10000000;
-            }
-            else if (digits >= 6)
-            {
-                unit = 100000;
-            }
-            else if (digits >= 4)
-            {
-                unit = 1000;
-            }
-            else
-            {
-                return num.ToString();
-            }
-            float numDec = Mathf.Floor((float)num / unit * 10);
-            return (numDec / 10.0).ToString();
+            return ITLIONGC.Inst.format(value);
         }
 
         /// <summary>
-        /// Called as the table scene starts: puts up the art of the current variant and marks the
-        /// table as up, so later messages are no longer queued.
+        /// Called as the table scene starts: takes the variant ("Point", "Pool", "Deal", "Raise" or
+        /// "Classic") from the player data's game_mode and the mode from play_with_friend (a
+        /// friend's table, else cash), puts up the art of the variant and marks the table as up,
+        /// so later messages are no longer queued.
         /// </summary>
         internal void SetAndShowSitOnTable()
         {
+            SignUpData player = CallbackTarget.Instance.signUpData;
+            GameModeManager.Inst.SetGameMode(player.game_mode);
+            GlobalClass.Inst.gameMode = player.play_with_friend == "Yes" ? GameMode.PLAYWITHFRIEND : GameMode.CASH;
             GameModeManager.Inst.CheckGameModeandSetUI();
             isSitOnTable = true;
         }

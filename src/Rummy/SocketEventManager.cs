@@ -40,8 +40,6 @@ namespace Rummy
             data.AddField("utoken", utoken);
             data.AddField("retry", retry);
             data.AddField("reconnect", isReconnect);
-            data.AddField("device_type", ELDAVEXConfig.Inst.DEVICE_TYPE);
-            data.AddField("device_id", ELDAVEXConfig.Inst.DEVICE_ID);
             return Request("SignUp", data);
         }
 

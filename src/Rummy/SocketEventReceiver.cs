@@ -9,11 +9,14 @@ namespace Rummy
     /// Routes each decrypted server message ({"en": name, "data": {...}}) to the handler of that
     /// event. Lobby replies are handled at once. Table messages that come before the table scene
     /// has seated the players are queued in GameManager.RemainingEventList, which
-    /// PlayerController.Start replays through ReceiveData.
+    /// PlayerController.Start replays through ReceiveData. A reply carries the name of the
+    /// request it answers; the table's own pushes (round timer RTS, boot CBV, toss TOSS, dealer
+    /// and wild card DWC, my cards SMC, secondary timer USTS, timeout UTO, playing cash UPC) are
+    /// named here, as the code names none of them.
     ///
-    /// The table message "GTI" carries the joined table; its "data" holds:
-    /// _id, table_name, theme, bv, tst, gt ("Point", "Pool", "Deal", "Raise" or "Classic"),
-    /// mode ("cash", "practice" or "friend"), pi (one entry per seat, {} for an empty seat, each
+    /// The answer to the sign-up (or to a lobby table request: FTAJ, FTAJC, FTAJPM, CPT, or to a
+    /// switch of table, SWTL) carries the joined table; its "data" holds:
+    /// _id, table_name, theme, bv, tst, pi (one entry per seat, {} for an empty seat, each
     /// as a "JT" player), and when they apply pt (pool points, or number of deals), prize,
     /// round, next, maxbv, private (1 for a private table) and creator (its creator's uid).
     /// The rest of "data" is what a rejoin needs (see PlayerController.ManageTableState).
@@ -24,23 +27,12 @@ namespace Rummy
 
         void Awake()
         {
-            if (Inst == null)
-            {
-                Inst = this;
-                DontDestroyOnLoad(gameObject);
-            }
-            else if (Inst != this)
-            {
-                Destroy(gameObject);
-            }
+            Inst = this;
         }
 
         void OnEnable()
         {
-            if (Inst == this)
-            {
-                SocketHendler.OnSocketResponse += ReceiveData;
-            }
+            SocketHendler.OnSocketResponse += ReceiveData;
         }
 
         void OnDisable()
@@ -57,9 +49,11 @@ namespace Rummy
             switch (en)
             {
                 case "SignUp":
-                    OnSignUp(data);
-                    return;
-                case "GTI":
+                case "FTAJ":
+                case "FTAJC":
+                case "FTAJPM":
+                case "CPT":
+                case "SWTL":
                     OnTableInfo(message);
                     return;
                 case "DGS":
@@ -77,7 +71,7 @@ namespace Rummy
                 case "CFDB":
                     DailyBouns.Inst.ReceiveDataDailyBonus(data);
                     return;
-                case "DSB":
+                case "CDB":
                     DailyBonusSpinner.Inst.SpinnerOpen(data);
                     return;
                 case "GPTC":
@@ -208,24 +202,6 @@ namespace Rummy
         }
 
         /// <summary>
-        /// The sign-up reply: my id, name, picture and balances ("uid", "un", "pp", "Chips",
-        /// "totalCash").
-        /// </summary>
-        void OnSignUp(JSONObject data)
-        {
-            UserData profile = GameManager.Inst._userProfile;
-            profile.UserId = Value(data, "uid");
-            profile.UserName = Value(data, "un");
-            profile.UserProfilePicture = Value(data, "pp");
-            profile.Chips = double.Parse(Value(data, "Chips"));
-            profile.Rs = double.Parse(Value(data, "totalCash"));
-            if (DashBoard.Inst != null)
-            {
-                DashBoard.Inst.UserTxt.text = profile.UserName;
-            }
-        }
-
-        /// <summary>
         /// The joined table: stores it, and brings up the table scene, or rebuilds the table when
         /// it is already up (a rejoin or a switched table).
         /// </summary>
@@ -234,19 +210,6 @@ namespace Rummy
             JSONObject data = message.GetField("data");
             GameManager manager = GameManager.Inst;
 
-            GameModeManager.Inst.SetGameMode(Value(data, "gt"));
-            switch (Value(data, "mode"))
-            {
-                case "cash":
-                    GlobalClass.Inst.gameMode = GameMode.CASH;
-                    break;
-                case "practice":
-                    GlobalClass.Inst.gameMode = GameMode.PRACTICE;
-                    break;
-                case "friend":
-                    GlobalClass.Inst.gameMode = GameMode.PLAYWITHFRIEND;
-                    break;
-            }
             manager._gameMode = GameModeType.Normal;
 
             TableInfo table = new TableInfo();

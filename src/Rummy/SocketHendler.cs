@@ -180,6 +180,7 @@ namespace Rummy
         {
             Debug.Log("socket open");
             socketState = SocketState.Open;
+            SendSignupDataToSocket();
         }
         internal void SendSignupDataToSocket()
         {

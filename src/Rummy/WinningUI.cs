@@ -303,9 +303,8 @@ namespace Rummy
                 // as an integer, or this throws and the rest of the try block is skipped.
                 int WildCardNum = int.Parse(wildcard.Split('-')[1]);
                 string wildcardname = wildcard;
-                // The sprite name is the wildcard string with the two characters at index 3 and 4
-                // removed. The string must be at least 5 characters long.
-                wildcardname = wildcardname.Remove(3, 2);
+                // The sprite name is the wildcard's type and number, without the deck.
+                wildcardname = wildcard.Split('-')[0] + "-" + wildcard.Split('-')[1];
                 Debug.Log(">>>>>>Wild Card In WD<<<<<<<<::" + wildcardname);
                 LastGameJocker.sprite = GameModeManager.Inst.AllCardSprite.Find(x => x.name == wildcardname);
 

@@ -1,9 +1,11 @@
 // Stand-in for the Unity engine's player loop: a simulated clock (1/60 s a frame) and the frame order
-// FixedUpdate, Update, coroutines, Invoke timers, tweens, LateUpdate, end-of-frame work.
+// FixedUpdate, Update, coroutines, Invoke timers, tweens, LateUpdate, end-of-frame work. As in Unity, code
+// awaited inside a frame resumes on the loop (at the start of a later frame), not on a pool thread.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 
 namespace StandIn
@@ -42,8 +44,25 @@ namespace StandIn
             try { action(); } catch (Exception e) { Report(e); }
         }
 
+        /// <summary>The loop's synchronization context: awaited continuations are posted to the next frame.</summary>
+        sealed class Loop : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => Engine.Post(() => d(state));
+            public override SynchronizationContext CreateCopy() => this;
+        }
+
+        static readonly Loop loop = new Loop();
+
         /// <summary>Runs one frame of 1/60 s.</summary>
         public static void Frame()
+        {
+            var outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(loop);
+            try { RunFrame(); }
+            finally { SynchronizationContext.SetSynchronizationContext(outer); }
+        }
+
+        static void RunFrame()
         {
             FrameCount++;
             Clock += FrameTime;

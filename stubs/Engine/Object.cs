@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's object model: Object (with Unity's null for destroyed objects),
+// Stand-in for the Unity engine's object model: Object (with Unity's null for destroyed objects and for components made with new),
 // GameObject, Component, Behaviour, MonoBehaviour and ScriptableObject.
 using System;
 using System.Collections;
@@ -21,18 +21,21 @@ namespace UnityEngine
 
         internal bool Alive => !destroyed;
 
+        /// <summary>Unity's null: a destroyed object, or a component made with new (it has no GameObject).</summary>
+        static bool IsNull(Object o) => o is null || o.destroyed || (o is Component c && c.owner == null);
+
         public static bool operator ==(Object a, Object b)
         {
-            bool aNull = a is null || a.destroyed, bNull = b is null || b.destroyed;
+            bool aNull = IsNull(a), bNull = IsNull(b);
             if (aNull || bNull) return aNull && bNull;
             return ReferenceEquals(a, b);
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
+        public static implicit operator bool(Object o) => !IsNull(o);
 
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
+        public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
 
         public override int GetHashCode() => id;
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,11 +18,12 @@ namespace Games.Tests
 
         protected PlayerTest()
         {
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "player", "data"))) dir = dir.Parent;
-            Environment.CurrentDirectory = dir.FullName;
+            Environment.CurrentDirectory = Root();
             Engine.Out = Output;
         }
+
+        /// <summary>The repository root, two folders above this source file.</summary>
+        static string Root([CallerFilePath] string source = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", ".."));
 
         protected Player Start(string game, bool android = false) => new Player("player/data/" + game + ".json", android);
 

@@ -11,9 +11,9 @@ namespace CallBreak.CardHouse
 {
     /// <summary>
     /// Makes the card objects: this player's hand from SHOW_MY_CARDS, and single face-up cards for
-    /// other seats' throws. A card name is a suit letter (S, C, H, D) followed by its number, with
-    /// or without a separator, e.g. "S-12" or "H 1"; 1 and 14 both mean the Ace. Also holds the
-    /// seat layouts: AllPlayerInfo[0] for two seats, [1] for four.
+    /// other seats' throws. A card name is a suit letter (S, C, H, D), a space and the rank as
+    /// CardNumber counts it (2 to 14, the Ace 14), e.g. "S 14" or "H 2", as the rejoin's "U 0"
+    /// (no card) is written. Also holds the seat layouts: AllPlayerInfo[0] for two seats, [1] for four.
     /// </summary>
     public class CardManager : MonoBehaviour
     {
@@ -86,10 +86,10 @@ namespace CallBreak.CardHouse
         private void SetCard(CardController card, string cardName)
         {
             CardSuit suit = GetSuit(cardName);
-            card.name = cardName;
             card.myCardName = cardName;
             card.CardType = suit.ToString();
             card.CardNumber = GetNumber(cardName);
+            card.name = card.CardType + card.CardNumber;
             card.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(GetSuitTag(suit) + "/" + cardName);
         }
 
@@ -107,8 +107,7 @@ namespace CallBreak.CardHouse
 
         private int GetNumber(string cardName)
         {
-            int number = int.Parse(cardName.Substring(1).Trim(' ', '-', '_'));
-            return number == 1 ? (int)CardNumber.Ace : number;
+            return int.Parse(cardName.Split(' ')[1]);
         }
 
         private string GetSuitTag(CardSuit suit)

@@ -42,10 +42,11 @@ namespace CallBreak.GamePlay
         }
 
         // AFTER THROW CARD SET PARENT OF THROW CARD 
-        private void setCardParent()
+        private IEnumerator setCardParent(CardController cardtothrow, GameObject playerCardThrowPosition, float delay)
         {
-            // Runs through Invoke after the move tween, so the card is reparented only once it has
-            // reached the throw spot.
+            // Runs after the move tween, so the card is reparented only once it has reached the
+            // throw spot; each card keeps its own spot when several are added at once.
+            yield return new WaitForSeconds(delay);
             Debug.Log("CardToThrow => " + cardtothrow);
             if (cardtothrow != null)
             {
@@ -147,7 +148,7 @@ namespace CallBreak.GamePlay
                 CardsInBoard.Add(CardToThrow);
             }
             // The extra 0.1 s lets the move tween finish before the card is reparented.
-            Invoke("setCardParent", animationTime + 0.1f);
+            StartCoroutine(setCardParent(cardtothrow, playerCardThrowPosition, animationTime + 0.1f));
             // No throw sound during a rejoin, so replayed cards stay silent.
             if (!CallbackTarget.Instance.IsRejoined)
             {

@@ -215,7 +215,7 @@ namespace CallBreak.GamePlay
             }
             TotalPlayers = joinTable.data.totalPlayers;
             var seats = EventManager.Instance.game_table_info.data.seats;
-            // Every empty seat is filled with the joining player, not just one.
+            // The joining player takes the first empty seat.
             for (int i = 0; i < seats.Count; i++)
             {
                 if (seats[i]._id == null)
@@ -224,6 +224,7 @@ namespace CallBreak.GamePlay
                     seats[i].seatIndex = joinTable.data.playerDetails.seatIndex;
                     seats[i].userName = joinTable.data.playerDetails.userName;
                     seats[i].profileURL = joinTable.data.playerDetails.profileURL;
+                    break;
                 }
             }
         }
@@ -301,19 +302,17 @@ namespace CallBreak.GamePlay
             Debug.Log("Game State => " + gameState);
 
             // In the waiting state, the entry that matches the leaver is reset to the placeholder
-            // look; the loop stops at the first match. Outside that state nothing in the UI
-            // changes here.
+            // look and its seat is freed; the loop stops at the first match. Outside that state
+            // nothing in the UI changes here.
             if (gameState == CallBreak.States.GameState.WAITING_FOR_PLAYERS)
             {
-                for (int i = 0; i < AllavailablePlayers.Count; i++)
+                for (int i = 0; i < AllActivePlayers.Count; i++)
                 {
 
-                    // Iterates by the count of available players but indexes AllActivePlayers, so
-                    // it relies on the two lists lining up.
                     if (AllActivePlayers[i]._id == EventManager.Instance.leaveTable.data._id)
                     {
                         Debug.Log("_id => " + EventManager.Instance.leaveTable.data._id);
-                        if (AllavailablePlayers[i] != null)
+                        if (AllActivePlayers[i] != null)
                         {
                             AllActivePlayers[i].checkMarkImg.color = redColor;
                             AllActivePlayers[i].bidScore.color = Color.white;
@@ -324,6 +323,9 @@ namespace CallBreak.GamePlay
                             Debug.Log("---Ixleria---" + AllActivePlayers[i].userName.text);
                             AllActivePlayers[i].score.text = "Score 0";
                             AllActivePlayers[i].gameObject.GetComponent<ImageLoader>().profileImage.sprite = defaultUserProfile;
+                            // The seat is free again for the next JOIN_TABLE.
+                            AllActivePlayers.RemoveAt(i);
+                            EventManager.Instance.game_table_info.data.seats.ForEach(seat => { if (seat._id == EventManager.Instance.leaveTable.data._id) seat._id = null; });
                             break;
                         }
                     }

@@ -1,4 +1,5 @@
 using CallBreak.Socket;
+using CallBreak.SocketType;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,15 +45,19 @@ public class SignalManager : MonoBehaviour
     {
         while (true)
         {
-            // Each heartbeat carries an increasing id, so only the reply to the latest one is
-            // timed.
-            Send_HB_I++;
-            Debug.Log("<color=red>" + Send_HB_I.ToString() + "</color>");
-            SocketConnection.Instance.SendDataToSocket(SocketEventManager.Instance.HeartBeat(Send_HB_I));
+            // Sends only while the socket is open, as the connection's own heartbeat loop does.
+            if (SocketConnection.Instance.socketState == SocketState.Open || SocketConnection.Instance.socketState == SocketState.Running)
+            {
+                // Each heartbeat carries an increasing id, so only the reply to the latest one is
+                // timed.
+                Send_HB_I++;
+                Debug.Log("<color=red>" + Send_HB_I.ToString() + "</color>");
+                SocketConnection.Instance.SendDataToSocket(SocketEventManager.Instance.HeartBeat(Send_HB_I));
 
 
-            // The ping time is taken after sending, and it is reset on every loop.
-            this.pingTime = new DateTimeOffset(DateTime.Now).ToUnixTimeMilliseconds();
+                // The ping time is taken after sending, and it is reset on every loop.
+                this.pingTime = new DateTimeOffset(DateTime.Now).ToUnixTimeMilliseconds();
+            }
             yield return new WaitForSeconds(SocketConnection.Instance.PING_INTERVAL);
             Debug.Log("<color=red>" + Send_HB_I.ToString() + "</color>");
         }

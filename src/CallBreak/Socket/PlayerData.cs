@@ -14,6 +14,8 @@ namespace CallBreak.Socket
         
         public InputField no_Of_Spot;
         public InputField totalRound;
+        // The server this test panel connects to; the scene points it at the game server.
+        [SerializeField] private string socketURL = "http://203.0.113.10:3000";
         private void Awake()
         {
             Instance = this;
@@ -29,7 +31,8 @@ namespace CallBreak.Socket
         }
         public void OnClickDataSend()
         {
-            SocketConnection.Instance.SocketConnectionStart("http://203.0.113.10:3000");
+            CallbackTarget.Instance.signUpData.socketURL = socketURL;
+            SocketConnection.Instance.SocketConnectionStart(socketURL);
             gameObject.SetActive(false);
         }
 

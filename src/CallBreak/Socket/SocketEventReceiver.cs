@@ -63,9 +63,12 @@ namespace CallBreak.Socket
             switch (eventName)
             {
                 case CallbreakEvents.HEARTBEAT:
-                    // A heartbeat reply only feeds the connection's ping/pong tracking; no game
-                    // state changes.
+                    // A heartbeat reply feeds the connection's ping/pong tracking; the replies to
+                    // SignalManager's numbered heartbeats (id 1, 2, ...) also feed the signal
+                    // indicator. No game state changes.
                     SocketConnection.Instance.SocketPingPong();
+                    if (jSONData.GetField("data").GetField("id").ToString() != "0")
+                        CallBreak.GamePlay.SignalManager.Instance.OnReceiveHB(jSONData.GetField("data"));
                     break;
                 case CallbreakEvents.SIGNUP:
                     SignUPData(jSONData);

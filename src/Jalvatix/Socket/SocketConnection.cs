@@ -13,6 +13,8 @@ namespace Jalvatix.Socket
         int pingMissCounter = 0;
         Coroutine PingCoroutine;
         public SignUp root;
+        // The game-over message, kept apart from root, which every later message replaces.
+        public Gameover gameover;
         bool isPongReceived;
         bool SocketClosed;
         internal bool isSocketClosed;
@@ -101,6 +103,11 @@ namespace Jalvatix.Socket
                 }
             });
 
+            if (PingCoroutine != null)
+                StopCoroutine(PingCoroutine);
+            PingCoroutine = StartCoroutine(CheckPingTimeOut());
+
+            SocketInitiated();
         }
         public void ResponseRecieved(string json)
         {
@@ -142,6 +149,7 @@ namespace Jalvatix.Socket
                     }
                     break;
                 case "gameover":
+                    gameover = root.jsonData.gameover;
                     // No second game over after an opponent leaves, since leave_user has already
                     // raised it.
                     if (!GameManager.gameManagerInstanance.GetOponentLeft())
