@@ -104,6 +104,8 @@ public class Player
         var field = go?.GetComponent<InputField>();
         if (field == null) { Engine.Print("player: no input field on " + objectName); return; }
         field.text = text;
+        // Typing takes frames: the end of the edit comes a frame after the last change.
+        Engine.Frame();
         field.onEndEdit.Invoke(text);
     }
 

@@ -15,6 +15,7 @@ public static partial class GameScenes
         Scenes.Register("Callbreak", BuildCallbreak);
         Scenes.Register("Rummy", BuildRummy);
         Scenes.Register("Jalvatix", BuildJalvatix);
+        Scenes.Register("SplashScreen", BuildRummyLobby);
     }
 
     /// <summary>A root object named after its component (as the code finds it), holding that component.</summary>

@@ -132,9 +132,7 @@ namespace Rummy
                     print("Collected Days");
                     DailyBtnList[i].transform.Find("Daytxt").GetComponent<Text>().text = "Day " + (i + 1).ToString();
                     DailyBtnList[i].transform.Find("Daytxt").GetComponent<Text>().color = new Color32(255, 189, 32, 255);
-                    // Collected days also load the sprite for Today's index rather than their own.
-                    // This means every past card shows the same icon as today.
-                    DailyBtnList[i].transform.Find("DayIcon").GetComponent<Image>().sprite = (Sprite)Resources.Load(GlobalClass.DailyCoinFloder + Today.ToString(), typeof(Sprite));
+                    DailyBtnList[i].transform.Find("DayIcon").GetComponent<Image>().sprite = (Sprite)Resources.Load(GlobalClass.DailyCoinFloder + i.ToString(), typeof(Sprite));
                     DailyBtnList[i].GetComponent<Image>().sprite = (Sprite)Resources.Load(GlobalClass.DailyCoinFloder + "day_bg_active", typeof(Sprite));
                     DailyBtnList[i].transform.Find("ClaimBg").transform.localScale = Vector3.one;
                     DailyBtnList[i].transform.Find("TodaysOutline").transform.localScale = Vector3.zero;

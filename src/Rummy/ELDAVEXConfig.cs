@@ -44,6 +44,8 @@ namespace Rummy
             }
             // The socket address comes from sign-up data, not from _allserver.
             BaseURL = CallbackTarget.Instance.signUpData.socketURL;
+            // Pictures named by a relative path are served by the same server.
+            S3URL = BaseURL + "/";
             if (Application.platform == RuntimePlatform.Android)
             {
                 DEVICE_TYPE = "android";

@@ -75,6 +75,7 @@ namespace Rummy
                 // The player is the one the native app names in the player data.
                 _userProfile.UserId = CallbackTarget.Instance.signUpData.user_id;
                 _userProfile.UserName = CallbackTarget.Instance.signUpData.user_name;
+                _userProfile.UserProfilePicture = CallbackTarget.Instance.signUpData.user_avatar;
             }
             else if (Inst != this)
             {

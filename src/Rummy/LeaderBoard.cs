@@ -182,13 +182,11 @@ namespace Rummy
                         LBObj.GetComponent<LeaderBoardData>().Trophie.sprite = null;
                         LBObj.transform.Find("TrophieIcon").transform.localScale = Vector3.zero;
                     }
-                    // Scroll reset and screen reveal run inside the loop, so an empty resp leaves
-                    // the screen hidden with scrolling off.
-                    LeaderContent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
-                    transform.localScale = Vector3.one;
-                    Leader_DataScrollView.enabled = true;
 
                 }
+                LeaderContent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+                transform.localScale = Vector3.one;
+                Leader_DataScrollView.enabled = true;
             }
             catch (Exception e)
             {
@@ -211,8 +209,8 @@ namespace Rummy
         }
 
         /// <summary>
-        /// Opening does not show the screen itself; it becomes visible when the first row of the
-        /// server reply is built.
+        /// Opening does not show the screen itself; it becomes visible when the server reply is
+        /// built.
         /// </summary>
         public void OpenLeaderBoardScreen()
         {

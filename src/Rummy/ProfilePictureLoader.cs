@@ -45,6 +45,7 @@ namespace Rummy
         internal void LoadIMG(string url)
         {
             Debug.LogError("<Color=cyan>Load Image>>>>>></Color>"+name);
+            StartCoroutine(Load(url));
         }
 
         public void SetprofileImg(string avatarName)

@@ -87,7 +87,7 @@ namespace Rummy
             }
         }
         /// <summary>
-        /// Mirrors SoundOnOffBtn: Vibrate(true) sets isVibrate to true and shows the off sprite.
+        /// Turns vibration off when it is on (isVibrate true) and on when it is off.
         /// </summary>
         public void VibrateOnOffBtn()
         {
@@ -112,23 +112,24 @@ namespace Rummy
             if (value == 1)
             {
                 GlobalClass.Inst.isMute = false;
+                RummySoundManager.Inst.SoundOnOffCheck = 1;
                 SoundToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_on", typeof(Sprite)) as Sprite;
             }
             else
             {
                 GlobalClass.Inst.isMute = true;
+                RummySoundManager.Inst.SoundOnOffCheck = 0;
                 SoundToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_off", typeof(Sprite)) as Sprite;
             }
-            // "vib" 1 gives isVibrate false with switch_on; here isVibrate true pairs with the off
-            // sprite, as in Vibrate.
+            // "vib" 1 gives isVibrate true with switch_on, as in Vibrate.
             if (value1 == 1)
             {
-                GlobalClass.Inst.isVibrate = false;
+                GlobalClass.Inst.isVibrate = true;
                 VibrateToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_on", typeof(Sprite)) as Sprite;
             }
             else
             {
-                GlobalClass.Inst.isVibrate = true;
+                GlobalClass.Inst.isVibrate = false;
                 VibrateToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_off", typeof(Sprite)) as Sprite;
             }
         }
@@ -143,12 +144,14 @@ namespace Rummy
             if (isSoundOn)
             {
                 GlobalClass.Inst.isMute = true;
+                RummySoundManager.Inst.SoundOnOffCheck = 0;
                 SoundToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_off", typeof(Sprite)) as Sprite;
                 SocketHendler.Inst.SendData(SocketEventManager.Inst.CGS("Sound", 0));
             }
             else
             {
                 GlobalClass.Inst.isMute = false;
+                RummySoundManager.Inst.SoundOnOffCheck = 1;
                 SoundToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_on", typeof(Sprite)) as Sprite;
                 SocketHendler.Inst.SendData(SocketEventManager.Inst.CGS("Sound", 1));
             }
@@ -176,7 +179,7 @@ namespace Rummy
         }
 
         /// <summary>
-        /// True sends vibrate 0 and shows switch_off; false sends vibrate 1, matching the "vib"
+        /// True sends vibrate 1 and shows switch_on; false sends vibrate 0, matching the "vib"
         /// mapping in SetSoundAndVibration.
         /// </summary>
         public void Vibrate(bool isVibrateOn)
@@ -186,14 +189,14 @@ namespace Rummy
             {
                 GlobalClass.Inst.isVibrate = true;
 
-                VibrateToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_off", typeof(Sprite)) as Sprite;
-                SocketHendler.Inst.SendData(SocketEventManager.Inst.CGS("vibrate", 0));
+                VibrateToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_on", typeof(Sprite)) as Sprite;
+                SocketHendler.Inst.SendData(SocketEventManager.Inst.CGS("vibrate", 1));
             }
             else
             {
                 GlobalClass.Inst.isVibrate = false;
-                VibrateToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_on", typeof(Sprite)) as Sprite;
-                SocketHendler.Inst.SendData(SocketEventManager.Inst.CGS("vibrate", 1));
+                VibrateToggel.GetComponent<Image>().sprite = Resources.Load(GlobalClass.SettingFolder + "switch_off", typeof(Sprite)) as Sprite;
+                SocketHendler.Inst.SendData(SocketEventManager.Inst.CGS("vibrate", 0));
             }
         }
         public void PrivacyPolicies()
@@ -243,13 +246,12 @@ namespace Rummy
             print("<Color><b> ♦♦ Logout ♦♦ </b></Color>");
         }
         /// <summary>
-        /// Opens help on the first rules tab, index 0, then slides settings out.
+        /// Opens help on the rules of the current game, then slides settings out.
         /// </summary>
         public void Help()
         {
             print("<Color><b> ♦♦ Help ♦♦ </b></Color>");
             HelpScreen.Inst.OpenHelpScreen();
-            HelpScreen.Inst.RummyRuleBtn(0);
 
             CloseSettingScreen();
         }

@@ -26,6 +26,8 @@ public class TempAPiCall : MonoBehaviour
     public Dropdown NoOfSpot,GameMode,GameSubType,RaiseModeMin;
     [SerializeField]
     Text Max, Raise;
+    // The create-game service; the scene points it at the game server.
+    [SerializeField] string createGameURL = "http://203.0.113.10/otherGamesApi/createGameRequest.php";
 
     WWWForm from;
 
@@ -72,7 +74,7 @@ public class TempAPiCall : MonoBehaviour
         Debug.Log(jsonText);
         byte[] bytes = System.Text.Encoding.ASCII.GetBytes(jsonText.ToCharArray());
 
-        WWW www = new WWW("http://203.0.113.10/otherGamesApi/createGameRequest.php", bytes, headers);
+        WWW www = new WWW(createGameURL, bytes, headers);
         yield return www;
 
         string responeData = "";
@@ -88,6 +90,11 @@ public class TempAPiCall : MonoBehaviour
             string UToken = responseData.GetField("data").GetField("utoken").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
             Debug.Log("UToken => received");
             utoken = UToken;
+            // The table scene seats this player and plays this game: it reads them from the
+            // profile and the player data.
+            GameManager.Inst._userProfile.UserId = Userid;
+            GameManager.Inst._userProfile.UserName = Username;
+            CallbackTarget.Instance.signUpData.game_mode = Game_Mode;
          SocketHendler.Inst.SendData(SocketEventManager.Inst.SignUp(Game_Mode, UserId.text.ToString(), UserName.text.ToString(), UToken,0,false));
         
         }

@@ -22,9 +22,6 @@ namespace Rummy
             PanCardNumber = GameObject.Find("PanNumberinput").GetComponent<InputField>();
             PanCardName = GameObject.Find("PanCardHolderNameinput").GetComponent<InputField>();
             StateinputDropdown = GameObject.Find("StateinputDropdown").GetComponent<Dropdown>();
-            // Options are cleared at start and must be filled elsewhere before OnStateSelect, or
-            // the index lookup goes out of range.
-            StateinputDropdown.options.Clear();
 
             // The placeholder text shows until a state is chosen, while the dropdown's own Label
             // stays hidden.
