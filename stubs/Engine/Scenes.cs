@@ -22,7 +22,6 @@ namespace UnityEngine
 
         public string[] GetAllAssetNames() => scenes.ToArray();
         public string[] GetAllScenePaths() => scenes.ToArray();
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 }
 
@@ -36,7 +35,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; internal set; }
         public string path => name;
         public bool isLoaded => true;
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
