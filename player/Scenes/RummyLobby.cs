@@ -269,23 +269,11 @@ public static partial class GameScenes
         LobbyAt(invitation, "InviteFriendProPic");
     }
 
-    /// <summary>The loose components no code calls: a scrolling background, a piece that drags and snaps back, one that
-    /// lights up under the pointer, and one that follows a tower. The camera shows (x, y) at pixel (540 + 192x, 960 + 192y).</summary>
+    /// <summary>The loose components no code calls that need no pointer: a scrolling background and a piece that follows a
+    /// tower (the pointer ones stand in the Jalvatix scene).</summary>
     static void BuildLobbyLooseParts()
     {
         new GameObject("ScrollingBackground").AddComponent<BackgroundScroller>();
-        var drag = new GameObject("DragPiece");
-        drag.transform.position = new Vector3(2f, 0f, 0f);
-        drag.AddComponent<BoxCollider2D>();
-        drag.AddComponent<Dragger>();
-        var select = new GameObject("SelectPiece");
-        select.transform.position = new Vector3(-2f, 0f, 0f);
-        select.AddComponent<BoxCollider2D>();
-        new GameObject("Piece").transform.SetParent(select.transform, false);
-        var light = new GameObject("Highlight");
-        light.transform.SetParent(select.transform, false);
-        light.SetActive(false);
-        select.AddComponent<SelectionIndicator>();
         var tower = new GameObject("tower1");
         tower.transform.position = new Vector3(0f, 3f, 0f);
         tower.AddComponent<CircleCollider2D>();

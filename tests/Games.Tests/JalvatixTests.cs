@@ -386,6 +386,20 @@ namespace Games.Tests
             Assert.Equal(start + 2, Health("Tower2"));
         }
 
+        [Fact]
+        public void R25_ThePointerPiecesLightUpUnderThePointerAndDragThenSnapBack()
+        {
+            player = Start("jalvatix");
+            Do("mouse move 60 1344", "wait 0.1");
+            Assert.True(Named("Highlight").activeSelf);
+            Do("mouse move 1000 700", "wait 0.1");
+            Assert.False(Named("Highlight").activeSelf);
+            Do("mouse move 1020 1344", "mouse down 1020 1344", "mouse move 1212 1536", "wait 0.5");
+            Assert.True(Vector3.Distance(new Vector3(3.5f, 3f, 0f), Obj("DragPiece").transform.position) < 0.001f);
+            Do("mouse up 1212 1536", "wait 0.1");
+            Assert.Equal(new Vector3(2.5f, 2f, 0f), Obj("DragPiece").transform.position);
+        }
+
         // ---- the rules the client computes itself ------------------------------------------------------------
 
         [Theory]

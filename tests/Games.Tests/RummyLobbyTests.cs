@@ -566,18 +566,10 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void R25_TheLooseComponentsScrollDragLightUpAndFollow()
+        public void R25_TheLooseComponentsScrollAndFollow()
         {
             Lobby();
             Assert.Contains("tower1 (UnityEngine.GameObject)", Printed);
-            Do("mouse move 156 960", "wait 0.1");
-            Assert.True(Obj("Highlight").activeSelf);
-            Do("mouse move 540 1500", "wait 0.1");
-            Assert.False(Obj("Highlight").activeSelf);
-            Do("mouse move 924 960", "mouse down 924 960", "mouse move 1116 1152", "wait 0.5");
-            Assert.True(Vector3.Distance(new Vector3(3f, 1f, 0f), Obj("DragPiece").transform.position) < 0.001f);
-            Do("mouse up 1116 1152", "wait 0.1");
-            Assert.Equal(new Vector3(2f, 0f, 0f), Obj("DragPiece").transform.position);
             Obj("tower1").transform.position = new Vector3(-1f, 2f, 0f);
             Do("wait 1");
             Assert.Equal(new Vector3(-1f, 2f, 0f), Obj("TowerFollower").transform.position);
