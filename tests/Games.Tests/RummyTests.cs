@@ -166,9 +166,10 @@ namespace Games.Tests
             Assert.Equal("New Game begins in 4", PlayingUI.Inst.timerStartText.text);
             Server("CBV", "{\"pv\":\"30\",\"prize\":\"30\",\"bv\":\"10\"}");
             Assert.Equal("10", Text(Table.playerList[0].transform.Find("TempChipsToCut(Clone)/Bg/totalchips").gameObject));
-            Thread.Sleep(1000);
-            Do("wait 0.1");
-            Assert.Equal("30", Text(GameObject.Find("TotalCollectsChips").transform.Find("Bg/totalchips").gameObject));
+            string Total() => Text(GameObject.Find("TotalCollectsChips").transform.Find("Bg/totalchips").gameObject);
+            // The swap to the total pile waits on real time (Task.Delay in the code), then resumes on the frame loop.
+            for (int i = 0; i < 50 && Total() != "30"; i++) { Thread.Sleep(100); Do("wait 0.1"); }
+            Assert.Equal("30", Total());
             Server("TOSS", "{\"toss\":true,\"dealer\":0,\"tcards\":[{\"uid\":\"201\",\"si\":0,\"tcard\":\"k-13-0\"},{\"uid\":\"101\",\"si\":2,\"tcard\":\"c-5-1\"}]}");
             Assert.Equal("Bo won the toss and will play first.", Alert);
             Server("DWC", "{\"dealer\":0,\"wildCard\":\"c-9-0\",\"tCard\":\"l-4-1\"}");
