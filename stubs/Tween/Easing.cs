@@ -16,16 +16,11 @@ namespace StandIn
             switch (n)
             {
                 case "insine": return (float)(1 - Math.Cos(x * Math.PI / 2));
-                case "outsine": return (float)Math.Sin(x * Math.PI / 2);
                 case "inoutsine": return (float)(-(Math.Cos(Math.PI * x) - 1) / 2);
-                case "inquad": return (float)(x * x);
                 case "outquad": return (float)(1 - (1 - x) * (1 - x));
-                case "inexpo": return (float)Math.Pow(2, 10 * x - 10);
                 case "outexpo": return (float)(1 - Math.Pow(2, -10 * x));
                 case "inback": { const double c = 1.70158; return (float)((c + 1) * x * x * x - c * x * x); }
-                case "outback": { const double c = 1.70158; double y = x - 1; return (float)(1 + (c + 1) * y * y * y + c * y * y); }
                 case "inbounce": return 1f - OutBounce(1 - x);
-                case "outbounce": return OutBounce(x);
                 case "outelastic": return (float)(Math.Pow(2, -10 * x) * Math.Sin((10 * x - 0.75) * (2 * Math.PI / 3)) + 1);
                 case "spring": return (float)(1 - Math.Cos(x * Math.PI * 2.5) * Math.Pow(1 - x, 2.2));
                 default: return t;
