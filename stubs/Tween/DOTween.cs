@@ -29,13 +29,7 @@ namespace DG.Tweening
         /// <summary>Advances the tween; true when it has played all its loops (the end value is set).</summary>
         internal bool Step(float dt)
         {
-            if (delay > 0f)
-            {
-                delay -= dt;
-                if (delay > 0f) return false;
-                dt = -delay;
-                delay = 0f;
-            }
+            if (Easing.Waiting(ref delay, ref dt)) return false;
             if (!started)
             {
                 started = true;

@@ -27,6 +27,18 @@ namespace StandIn
             }
         }
 
+        /// <summary>Counts a tween's delay down by this frame's time: true while it still waits; on the frame it ends,
+        /// dt is left holding the part of the frame after the delay.</summary>
+        public static bool Waiting(ref float delay, ref float dt)
+        {
+            if (delay <= 0f) return false;
+            delay -= dt;
+            if (delay > 0f) return true;
+            dt = -delay;
+            delay = 0f;
+            return false;
+        }
+
         static float OutBounce(double x)
         {
             const double n = 7.5625, d = 2.75;

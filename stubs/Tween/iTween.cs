@@ -109,13 +109,7 @@ public class iTween
         /// <summary>Advances the tween; true when it has reached its end value.</summary>
         public bool Step(Hashtable self, float dt)
         {
-            if (delay > 0f)
-            {
-                delay -= dt;
-                if (delay > 0f) return false;
-                dt = -delay;
-                delay = 0f;
-            }
+            if (Easing.Waiting(ref delay, ref dt)) return false;
             if (!started)
             {
                 started = true;
