@@ -265,6 +265,9 @@ namespace Games.Tests
             // Tower3 and Tower1 attack each other: their soldiers met half way and both went.
             Assert.Equal((30, 30), (Health("Tower3"), Health("Tower1")));
             Assert.DoesNotContain(Runtime.Objects, g => g.activeInHierarchy && g.name.Contains("Soldier(Clone)"));
+            // A soldier reaching an enemy tower above health 1 takes its attack power off.
+            Do(Spawn("Asha", "Tower3", "Tower1"), "wait 3.5");
+            Assert.Equal(29, Health("Tower1"));
         }
 
         [Fact]
@@ -358,13 +361,17 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void J19_TheSocketReconnectsAfterADropAndWhenTheInternetIsBack()
+        public void J19_AnIdleSocketStaysOpenAndReconnectsAfterADropAndWhenTheInternetIsBack()
         {
             player = Start("jalvatix");
+            var socket = Socket.Instance.GetSocket().Socket;
+            Do("wait 60");
+            Assert.Same(socket, Socket.Instance.GetSocket().Socket);
+            Assert.True(socket.IsOpen);
+            Assert.Equal(1, Count("\"event_name\":\"signup\""));
             Do("drop", "wait 1.1");
             Assert.Equal(2, Count("\"event_name\":\"signup\""));
             Do("offline", "wait 10");
-            Assert.Contains("Ping server call missing", Printed);
             Assert.Contains("No Internet available", Printed);
             Assert.Equal(2, Count("\"event_name\":\"signup\""));
             Do("online", "wait 1.1");

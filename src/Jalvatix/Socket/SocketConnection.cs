@@ -103,10 +103,6 @@ namespace Jalvatix.Socket
                 }
             });
 
-            if (PingCoroutine != null)
-                StopCoroutine(PingCoroutine);
-            PingCoroutine = StartCoroutine(CheckPingTimeOut());
-
             SocketInitiated();
         }
         public void ResponseRecieved(string json)
@@ -302,7 +298,9 @@ namespace Jalvatix.Socket
 
         private void CloseAndReConnectCheck()
         {
-            if (SocketClosed)
+            // Losing the internet closes the socket here, as CheckPingTimeOut's test does; its missed
+            // pongs are not counted, since nothing in this game answers SocketPingPong.
+            if (SocketClosed || !IsInternetConnection())
             {
                 // Cleared before reconnecting so the poll does not start a second coroutine while
                 // this one runs.
