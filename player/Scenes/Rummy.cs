@@ -14,15 +14,17 @@ public static partial class GameScenes
     static void BuildRummy()
     {
         Add<Rummy.GameManager>();
-        var config = RummyOpen<ELDAVEXConfig>();
+        // The connection and the shared values are kept across scene loads: this scene's own copies are new objects.
+        var config = Add<ELDAVEXConfig>();
         config.gameObject.AddComponent<SocketHendler>();
         RummyOpen<SocketEventReceiver>();
         RummyOpen<SocketEventManager>();
-        RummyOpen<GlobalClass>();
+        Add<GlobalClass>();
         RummyOpen<RummyGS>();
         RummyOpen<TimeManager>();
         RummyOpen<ErrorMessage>();
-        RummyOpen<RummySoundManager>();
+        // Sound on, as GameSettingsSound saves it on a first run.
+        RummyOpen<RummySoundManager>().SoundOnOffCheck = 1;
         RummyOpen<Rummy.SignalManager>();
         GameObject.Find("SignalIndicator_Bg").transform.Find("Signal").GetComponent<Image>();
 

@@ -16,11 +16,13 @@ public static partial class GameScenes
     static void BuildRummyLobby()
     {
         Add<Rummy.GameManager>();
-        LobbyOpen<ELDAVEXConfig>().gameObject.AddComponent<SocketHendler>();
+        // The connection and the shared values are kept across scene loads: this scene's own copies are new objects.
+        Add<ELDAVEXConfig>().gameObject.AddComponent<SocketHendler>();
         LobbyOpen<SocketEventReceiver>();
         LobbyOpen<SocketEventManager>();
-        LobbyOpen<GlobalClass>();
-        LobbyOpen<RummySoundManager>();
+        Add<GlobalClass>();
+        // Sound on, as GameSettingsSound saves it on a first run.
+        LobbyOpen<RummySoundManager>().SoundOnOffCheck = 1;
         LobbyOpen<Rummy.SignalManager>();
         LobbyOpen<ITLIONGC>();
         // The table menu: the help screen closes it.

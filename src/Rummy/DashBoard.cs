@@ -30,13 +30,11 @@ namespace Rummy
         }
 
         /// <summary>
-        /// A mode tab: "CASH", "PRACTICE" or "PLAYWITHFRIEND". The table scene takes a friend's
-        /// table from the player data, so the choice is kept there too.
+        /// A mode tab: "CASH", "PRACTICE" or "PLAYWITHFRIEND", which the table then plays.
         /// </summary>
         public void SelectMode(string mode)
         {
             GlobalClass.Inst.gameMode = (GameMode)Enum.Parse(typeof(GameMode), mode);
-            CallbackTarget.Instance.signUpData.play_with_friend = GlobalClass.Inst.gameMode == GameMode.PLAYWITHFRIEND ? "Yes" : "No";
         }
 
         /// <summary>

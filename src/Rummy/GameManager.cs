@@ -103,15 +103,19 @@ namespace Rummy
 
         /// <summary>
         /// Called as the table scene starts: takes the variant ("Point", "Pool", "Deal", "Raise" or
-        /// "Classic") from the player data's game_mode and the mode from play_with_friend (a
-        /// friend's table, else cash), puts up the art of the variant and marks the table as up,
-        /// so later messages are no longer queued.
+        /// "Classic") from the player data's game_mode, keeps the mode chosen in the lobby and
+        /// only when none was chosen takes it from play_with_friend (a friend's table, else cash),
+        /// puts up the art of the variant and marks the table as up, so later messages are no
+        /// longer queued.
         /// </summary>
         internal void SetAndShowSitOnTable()
         {
             SignUpData player = CallbackTarget.Instance.signUpData;
             GameModeManager.Inst.SetGameMode(player.game_mode);
-            GlobalClass.Inst.gameMode = player.play_with_friend == "Yes" ? GameMode.PLAYWITHFRIEND : GameMode.CASH;
+            if (GlobalClass.Inst.gameMode == GameMode.NONE)
+            {
+                GlobalClass.Inst.gameMode = player.play_with_friend == "Yes" ? GameMode.PLAYWITHFRIEND : GameMode.CASH;
+            }
             GameModeManager.Inst.CheckGameModeandSetUI();
             isSitOnTable = true;
         }

@@ -31,9 +31,21 @@ namespace Rummy
         internal static string SettingFolder = "Settings/";
         internal static string PrefabFolder = "_Prefab/";
 
+        /// <summary>
+        /// The first copy is kept across scene loads, so the table plays the variant and mode
+        /// chosen in the lobby; a later copy removes itself.
+        /// </summary>
         void Awake()
         {
-            Inst = this;
+            if (Inst == null)
+            {
+                Inst = this;
+                DontDestroyOnLoad(gameObject);
+            }
+            else if (Inst != this)
+            {
+                Destroy(gameObject);
+            }
         }
 
         #region Input checks

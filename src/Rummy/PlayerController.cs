@@ -170,21 +170,7 @@ namespace Rummy
                     }
                     else
                     {
-                        // Friend games show invite buttons on seats right away.
-                        if (GlobalClass.Inst.gameMode.Equals(GameMode.PLAYWITHFRIEND))
-                        {
-                            SetInviteBtnOnUserProfile();
-
-                        }
-                        // Only the creator of a private table sends this request on first entry.
-                        if (GameManager.Inst.IsPrivateTable.Equals(1) && GameManager.Inst._userProfile.UserId.Equals(GameManager.Inst.TableCreater))
-                        {
-                            SocketHendler.Inst.SendData(SocketEventManager.Inst.GBL());
-                        }
-                        SetOtherPlayerSitPositionBasedOnMySeatIndex();
-                        PlayingUI.Inst.SetTableBetValue(GameManager.Inst._tableInfo.BootValue, GameManager.Inst._tableInfo.TableName);
-                        _playingStatus = PlayingStatus.Stop;
-                        SetUserWaitingInstruction();
+                        SitUserOnNewTable();
                     }
 
                     // Events that arrived before this scene started are replayed only after
@@ -196,6 +182,29 @@ namespace Rummy
                     GameManager.Inst.RemainingEventList.Clear();
                 }
 
+        }
+
+        /// <summary>
+        /// First entry to a table with no round under way: seats the players around mine, as the
+        /// table data gives them.
+        /// </summary>
+        internal void SitUserOnNewTable()
+        {
+            // Friend games show invite buttons on seats right away.
+            if (GlobalClass.Inst.gameMode.Equals(GameMode.PLAYWITHFRIEND))
+            {
+                SetInviteBtnOnUserProfile();
+
+            }
+            // Only the creator of a private table sends this request on first entry.
+            if (GameManager.Inst.IsPrivateTable.Equals(1) && GameManager.Inst._userProfile.UserId.Equals(GameManager.Inst.TableCreater))
+            {
+                SocketHendler.Inst.SendData(SocketEventManager.Inst.GBL());
+            }
+            SetOtherPlayerSitPositionBasedOnMySeatIndex();
+            PlayingUI.Inst.SetTableBetValue(GameManager.Inst._tableInfo.BootValue, GameManager.Inst._tableInfo.TableName);
+            _playingStatus = PlayingStatus.Stop;
+            SetUserWaitingInstruction();
         }
 
         private void SetNewGameTypeString()

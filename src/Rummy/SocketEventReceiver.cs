@@ -194,6 +194,7 @@ namespace Rummy
                     break;
                 case "GS":
                     GameSettingsSound.Inst.SetSound(data);
+                    GameSettingsSound.Inst.OpenUi(Vector3.one);
                     break;
                 default:
                     Debug.Log("No handler for event " + en);
@@ -202,14 +203,20 @@ namespace Rummy
         }
 
         /// <summary>
-        /// The joined table: stores it, and brings up the table scene, or rebuilds the table when
-        /// it is already up (a rejoin or a switched table).
+        /// The joined table: stores it, and brings up the table scene; when the table is already
+        /// up, enters it anew on cleared seats if no round is under way, else rebuilds it as on a
+        /// rejoin. The tutorial keeps its own table.
         /// </summary>
         void OnTableInfo(JSONObject message)
         {
             JSONObject data = message.GetField("data");
             GameManager manager = GameManager.Inst;
 
+            // The tutorial plays its own table: a table the server answers with does not replace it.
+            if (manager._gameMode == GameModeType.Tutorial)
+            {
+                return;
+            }
             manager._gameMode = GameModeType.Normal;
 
             TableInfo table = new TableInfo();
@@ -255,7 +262,17 @@ namespace Rummy
             if (manager.IsTableUp())
             {
                 PlayingUI.Inst.SetTableBetValue(table.BootValue, table.TableName);
-                PlayerController.Inst.SitUserOnExistingTable(message);
+                // A table with no round under way is entered anew; one under way is rebuilt.
+                if (manager._tableStatus.Equals(""))
+                {
+                    manager.ResetPlayingForNewRound();
+                    PlayerController.Inst.ResetSitOnExistingTable();
+                    PlayerController.Inst.SitUserOnNewTable();
+                }
+                else
+                {
+                    PlayerController.Inst.SitUserOnExistingTable(message);
+                }
                 return;
             }
             // A table with a round under way is built from the whole message, as on a rejoin.
@@ -268,12 +285,15 @@ namespace Rummy
         }
 
         /// <summary>
-        /// A player sits down: counts them in if they were not seated yet, then seats them.
+        /// A player sits down: counts them in if they were not seated yet and their seat is free
+        /// (a taken seat refuses them), then seats them.
         /// </summary>
         void OnJoinTable(JSONObject data)
         {
             string uid = Value(data, "uid");
-            if (PlayerController.Inst.playerList.Find(x => x._seatStatus.Equals(SeatStatus.Allowed) && uid.Equals(x._playerDetails.userId)) == null)
+            int si = int.Parse(Value(data, "si"));
+            if (PlayerController.Inst.playerList.Find(x => x._seatStatus.Equals(SeatStatus.Allowed) && uid.Equals(x._playerDetails.userId)) == null
+                && PlayerController.Inst.playerList.Find(x => x._seatStatus.Equals(SeatStatus.Empty) && x.playerSitedWithIndex == si) != null)
             {
                 GameManager.Inst.AvailablePlayer++;
             }

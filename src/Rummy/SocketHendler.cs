@@ -41,6 +41,9 @@ namespace Rummy
             if (Inst == null)
             {
                 Inst = this;
+                // The connection (with ELDAVEXConfig on the same object) carries on from the lobby
+                // to the table and through reloads, so one socket serves every scene.
+                DontDestroyOnLoad(gameObject);
             }
             else
             {

@@ -95,6 +95,10 @@ public class TempAPiCall : MonoBehaviour
             GameManager.Inst._userProfile.UserId = Userid;
             GameManager.Inst._userProfile.UserName = Username;
             CallbackTarget.Instance.signUpData.game_mode = Game_Mode;
+            // A reconnect signs up again as this player (SocketHendler reads the player data).
+            CallbackTarget.Instance.signUpData.user_id = Userid;
+            CallbackTarget.Instance.signUpData.user_name = Username;
+            CallbackTarget.Instance.signUpData.utoken = UToken;
          SocketHendler.Inst.SendData(SocketEventManager.Inst.SignUp(Game_Mode, UserId.text.ToString(), UserName.text.ToString(), UToken,0,false));
         
         }

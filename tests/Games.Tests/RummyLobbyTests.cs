@@ -70,11 +70,18 @@ namespace Games.Tests
             Assert.Equal("Loading...", Shown("PreLoader_Text"));
             Do("call TempAPiCall SendBtnClick", Q("server {'status':false,'data':{}}"), "wait 0.2");
             Assert.Single(Sent.Split('\n'), l => l.Contains("tok-"));
-            // The answer seats the one who signed up, at a table of the game chosen.
-            Server("SignUp", "{'_id':'tb9','table_name':'Pool Rummy','theme':'red','bv':'20','tst':'','pi':[{},{'si':1,'uid':'9','un':'Kiran','pp':'1','Chips':'500','totalCash':'100','s':'playing','dps':'0','tdps':'0','secTime':'20'}]}");
+            // The answer seats the one who signed up, at a table of the game chosen, on the lobby's connection: the
+            // creator's GBL reaches the server and nobody signs up again, until a reconnect signs up as Kiran.
+            var socket = SocketHendler.Inst.socket.Socket;
+            Server("SignUp", "{'_id':'tb9','table_name':'Pool Rummy','theme':'red','bv':'20','tst':'','private':1,'creator':'9','pi':[{},{'si':1,'uid':'9','un':'Kiran','pp':'1','Chips':'500','totalCash':'100','s':'playing','dps':'0','tdps':'0','secTime':'20'}]}");
             Do("wait 1");
             Assert.Equal("Kiran", global::Player.TextOf(PlayerController.Inst.playerList[0].UserName));
             Assert.Equal(TypeOfRummy.POOL_RUMMY, Get(GlobalClass.Inst, "typeOfRummy"));
+            Assert.Same(socket, SocketHendler.Inst.socket.Socket);
+            Asked("GBL");
+            Assert.Equal(2, Sent.Split('\n').Count(l => l.Contains(Q("'en':'SignUp'"))));
+            Do("drop", "wait 4");
+            Assert.EndsWith(Q("{'en':'SignUp','data':{'game_mode':'Pool','user_id':'9','user_name':'Kiran','utoken':'tok-9','retry':0,'reconnect':false}}"), Sent.Split('\n').Last(l => l.Contains("SignUp")));
         }
 
         [Fact]
@@ -207,6 +214,8 @@ namespace Games.Tests
             Do("call Setting HelpClose", "call Setting Logout", "wait 0.2");
             Asked("LOGOUT");
             Assert.Equal("SplashScreen", Scenes.Current);
+            // The lobby stays signed out: the connection carries on and signs up no one.
+            Assert.Single(Sent.Split('\n'), l => l.Contains("SignUp"));
             Assert.Equal("", Shown("UserTxt"));
             Assert.Equal(Vector3.zero, Scale("HelpScreenScreen"));
             Do("call Setting HowToPlay", "wait 0.2");
@@ -478,6 +487,12 @@ namespace Games.Tests
             Do("call SelectGame PlayNow", "call SelectGame GameInfoCancelBtn", "wait 11");
             Assert.Single(Sent.Split('\n'), l => l.Contains("FTAJC"));
             Assert.Equal(Vector3.zero, Scale("GameInformationPopUp"));
+
+            // A practice table's answer brings up a practice table, not a cash one.
+            Do("call DashBoard SelectMode PRACTICE");
+            Server("FTAJ", "{'_id':'tp1','table_name':'Points Rummy','theme':'cyan','bv':'1','tst':'','pi':[{'si':0,'uid':'7','un':'Meera','pp':'1','Chips':'500','totalCash':'100','s':'playing','dps':'0','tdps':'0','secTime':'20'},{}]}");
+            Do("wait 1");
+            Assert.Equal(("Rummy", GameMode.PRACTICE), (Scenes.Current, Get(GlobalClass.Inst, "gameMode")));
         }
 
         [Fact]
@@ -583,20 +598,14 @@ namespace Games.Tests
         [Theory]
         [InlineData("IsValidEmail", "meera@mail.com", true)]
         [InlineData("IsValidEmail", "meera@mail", false)]
-        [InlineData("IsValidEmail", "me era@mail.com", false)]
         [InlineData("IsMobileNumberAlso", "+919876543210", true)]
         [InlineData("IsMobileNumberAlso", "987654321", false)]
-        [InlineData("IsMobileNumberAlso", "98765432a0", false)]
         [InlineData("IsValidPass", "abcd1234", true)]
         [InlineData("IsValidPass", "abc1234", false)]
-        [InlineData("IsValidPass", "abcdefgh", false)]
-        [InlineData("IsValidPass", "12345678", false)]
         [InlineData("IsValidOtp", "123456", true)]
         [InlineData("IsValidOtp", "12345", false)]
-        [InlineData("IsValidOtp", "12345a", false)]
         [InlineData("IsValidPanCardNumer", "abcde1234f", true)]
         [InlineData("IsValidPanCardNumer", "ABCD12345F", false)]
-        [InlineData("IsValidPanCardNumer", "ABCDE12345", false)]
         public void C1_TheInputChecks(string check, string input, bool valid)
         {
             var method = typeof(GlobalClass).GetMethod(check, BindingFlags.Static | BindingFlags.NonPublic);

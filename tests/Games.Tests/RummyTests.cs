@@ -151,10 +151,18 @@ namespace Games.Tests
             Assert.Equal(new[] { "Asha", "", "Cy", "", "Bo", "" }, Table.playerList.Select(p => Text(p.UserName)));
             Assert.Equal(2, Me.UserSeatIndex);
             Assert.Equal("10", Text(PlayingUI.Inst.BetChips));
+            // A first entry: an empty seat is free, not left.
+            Assert.NotEqual("LEFT", SeatText(1, "DropedView/Label"));
             Assert.Equal("Waiting for other player to join.", Alert);
             Server("JT", SeatJson(3, "401", "Di"));
             Assert.Equal("Di", SeatText(1, "UserName"));
             Assert.Equal(SeatStatus.Allowed, Table.playerList[1]._seatStatus);
+            // A seat that is taken refuses a player, who is not counted: the last two fill the table.
+            Server("JT", SeatJson(4, "999", "Zed"));
+            Assert.Equal("Cy", SeatText(2, "UserName"));
+            Server("JT", SeatJson(5, "501", "Ed"));
+            Server("JT", SeatJson(1, "601", "Fa"));
+            Assert.Equal(Vector3.zero, PlayingUI.Inst.AlertMsgBg.transform.localScale);
         }
 
         [Fact]
@@ -430,6 +438,7 @@ namespace Games.Tests
             Do("server " + TableJson(en: "SWTL").Replace("tb1", "tb2"), "wait 0.5");
             Assert.Equal("#tb2", Text(PlayingUI.Inst.TableID));
             Assert.Equal(2, Me.UserSeatIndex);
+            Assert.Empty(Table.card_group_list);
         }
 
         [Fact]
@@ -476,7 +485,9 @@ namespace Games.Tests
         public void P17_PlaysTheTutorialAgainstTheScriptedBot()
         {
             player = Start("rummy");
-            Do("call MainDashBoard OnClickHowToPlay", "wait 8");
+            Do("call MainDashBoard OnClickHowToPlay", "wait 8", "server " + TableJson(), "wait 0.5");
+            // The reload keeps the connection (one sign-up), and the answer to it does not replace the tutorial.
+            Assert.Equal(1, Count("client: req {\"en\":\"SignUp\""));
             Assert.Equal(GameModeType.Tutorial, Get(Rummy.GameManager.Inst, "_gameMode"));
             Assert.Equal(new[] { "MTR_666", "MTR_999" }, Table.playerList.Select(p => Text(p.UserName)));
             Do("call CardManager OnButtonClick Short", "wait 1", "call CardController#closeCard OnPointerDown", "wait 2");
@@ -494,11 +505,11 @@ namespace Games.Tests
             Assert.Equal("CONGRATULATION,YOU WON!", Text(GameTutoriall.Inst.GameTutorialInstruction.transform.GetChild(0).gameObject));
         }
 
-        /// <summary>Starts with the player data's game_mode changed to this variant.</summary>
-        void StartVariant(string mode)
+        /// <summary>Starts with the player data's game_mode changed to this variant (and a friend's table when asked).</summary>
+        void StartVariant(string mode, string friend = "\"play_with_friend\": \"No\"")
         {
-            string file = Path.Combine(Path.GetTempPath(), "rummy-" + mode + ".json");
-            File.WriteAllText(file, File.ReadAllText("player/data/rummy.json").Replace("\"Point\"", "\"" + mode + "\""));
+            string file = Path.Combine(Path.GetTempPath(), "rummy-" + mode + friend.Length + ".json");
+            File.WriteAllText(file, File.ReadAllText("player/data/rummy.json").Replace("\"Point\"", "\"" + mode + "\"").Replace("\"play_with_friend\": \"No\"", friend));
             player = new global::Player(file, false);
         }
 
@@ -513,7 +524,8 @@ namespace Games.Tests
             StartVariant(mode);
             Assert.Equal(type, Get(GlobalClass.Inst, "typeOfRummy"));
             Assert.Equal(cardBack, ((Sprite)Get(GameModeManager.Inst, "CardBackImg")).name);
-            Do("server " + TableJson(more: ",\"round\":\"2\",\"tie\":false,\"newgame\":false,\"prize\":\"90\",\"next\":\"20\",\"maxbv\":\"40\""), "wait 0.5");
+            // A round under way: the table is rebuilt from the whole message, round and deals included.
+            Do("server " + TableJson("RoundTimerStarted", ",\"Timer\":5,\"round\":\"2\",\"tie\":false,\"newgame\":false,\"prize\":\"90\",\"next\":\"20\",\"maxbv\":\"40\""), "wait 0.5");
             string header = Text(PlayingUI.Inst.RummyTypeTxt);
             Assert.Equal(type == TypeOfRummy.CLASSIC ? "Classic Rummy" : type == TypeOfRummy.DEALS_RUMMY ? "Best of Deals - 2/" : "Points Rummy", header);
             Assert.Equal(type == TypeOfRummy.POINTS_RUMMY ? Vector3.zero : Vector3.one, Table.playerList[0].UserChips.transform.localScale);
@@ -542,6 +554,7 @@ namespace Games.Tests
             Assert.Contains("client: req {\"en\":\"GS\",\"data\":{}}", Sent);
             Server("GS", "{\"snd\":0,\"vib\":1}");
             Assert.Equal(0, RummySoundManager.Inst.SoundOnOffCheck);
+            Assert.Equal(Vector3.one, GameObject.Find("GameSettingsSoundBg").transform.localScale);
 
             Do("call Settings OnClickButton RefreshGameTable");
             Assert.Contains("client: req {\"en\":\"REFRESH\",\"data\":{}}", Sent);
@@ -552,7 +565,11 @@ namespace Games.Tests
         [Fact]
         public void P20_InvitesFriendsAndAnswersAnInvitation()
         {
-            Seated();
+            StartVariant("Point", "\"play_with_friend\": \"Yes\"");
+            Do("server " + TableJson(more: ",\"private\":1,\"creator\":\"101\""), "wait 0.5");
+            Assert.Equal(1, Count("client: req {\"en\":\"GBL\""));
+            Assert.Equal(Vector3.one, Table.playerList[1].InviteBtn.transform.localScale);
+            Assert.Equal(Vector3.zero, Table.playerList[2].InviteBtn.transform.localScale);
             Do("call PlayingUI OnClickBtn Invite");
             Assert.Contains("client: req {\"en\":\"GBL\",\"data\":{}}", Sent);
             Server("GBL", "{\"ult\":\"FB\",\"list\":[{\"_id\":\"f1\",\"un\":\"Ravi\",\"pp\":\"3\"}]}");
@@ -568,7 +585,6 @@ namespace Games.Tests
         {
             player = Start("rummy");
             Assert.Equal(Vector3.zero, PreLoader.Inst.Preloader.transform.localScale);
-            RummySoundManager.Inst.SoundOnOffCheck = 1;
             Do("server " + TableJson(), "wait 0.5");
             Assert.Equal("2", Table.playerList[0].UserProfile.sprite.name);
             Turn("101", 2);
@@ -604,6 +620,7 @@ namespace Games.Tests
         [InlineData("k12 k1 j", false, true, false, 20)]
         [InlineData("j c9 j'", false, true, false, 0)]
         [InlineData("k3 l4 j", false, false, false, 7)]
+        [InlineData("k3 l4 f5", false, false, false, 12)]
         [InlineData("k7 l7 c7", false, false, true, 21)]
         [InlineData("k7 l7 j", false, false, true, 14)]
         [InlineData("k7 k7' l7", false, false, false, 21)]
