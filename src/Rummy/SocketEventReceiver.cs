@@ -261,8 +261,8 @@ namespace Rummy
 
             if (manager.IsTableUp())
             {
-                PlayingUI.Inst.SetTableBetValue(table.BootValue, table.TableName);
-                // A table with no round under way is entered anew; one under way is rebuilt.
+                // A table with no round under way is entered anew (which sets the bet value); one
+                // under way is rebuilt.
                 if (manager._tableStatus.Equals(""))
                 {
                     manager.ResetPlayingForNewRound();
@@ -271,6 +271,7 @@ namespace Rummy
                 }
                 else
                 {
+                    PlayingUI.Inst.SetTableBetValue(table.BootValue, table.TableName);
                     PlayerController.Inst.SitUserOnExistingTable(message);
                 }
                 return;
