@@ -89,8 +89,8 @@ namespace CallBreak.Playing
                     check = true;
                 }
 
-                // This equality is tested against a float that grows by deltaTime each frame.
-                if (tTime == 10f && !audioPlayed)
+                // This threshold is tested against a float that grows by deltaTime each frame.
+                if (tTime >= 10f && !audioPlayed)
                 {
                     audioPlayed = true;
                     GameController.Instance.PlaySound(SoundType.SoundState.LastTenSecond);
