@@ -116,8 +116,12 @@ public class CallbackTarget : MonoBehaviour
 
         if (filePath != null)
         {
-            // Loads the whole bundle from the downloaded path; the bundle stays loaded and is kept
-            // in the bundle field.
+            // Loads the whole bundle from the downloaded path and keeps it in the bundle field; the
+            // bundle of an earlier start is unloaded first, so the same bundle can load again.
+            if (bundle != null)
+            {
+                bundle.Unload(false);
+            }
             bundle = AssetBundle.LoadFromFile(filePath);
             var asstName = bundle.GetAllAssetNames();
             var sceneName = bundle.GetAllScenePaths();

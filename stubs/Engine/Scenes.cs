@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's scenes and asset bundles: a bundle file is a text file whose lines are
-// the bundle's scene names; a scene is built by the code registered under its name (player/Scenes/).
+// the bundle's scene names, and it can't be loaded again until it is unloaded; a scene is built by the code
+// registered under its name (player/Scenes/).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,14 +12,21 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
+        static readonly HashSet<string> loaded = new HashSet<string>();
+        static AssetBundle() { Engine.Reset_ += loaded.Clear; }
+
         string[] scenes;
+        string path;
 
         public static AssetBundle LoadFromFile(string path)
         {
             if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
+            if (!loaded.Add(Path.GetFullPath(path))) { Debug.LogError("The AssetBundle '" + path + "' is already loaded."); return null; }
             var lines = File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
-            return new AssetBundle { scenes = lines, name = Path.GetFileName(path) };
+            return new AssetBundle { scenes = lines, name = Path.GetFileName(path), path = Path.GetFullPath(path) };
         }
+
+        public void Unload(bool unloadAllLoadedObjects) => loaded.Remove(path);
 
         public string[] GetAllAssetNames() => scenes.ToArray();
         public string[] GetAllScenePaths() => scenes.ToArray();

@@ -114,6 +114,11 @@ namespace Games.Tests
             player.Command("call CallbackTarget OnClickExit");
             Assert.True(player.Running);
             Assert.Contains("Exit => 123", Printed);
+            Output.GetStringBuilder().Clear();
+            CallbackTarget.Instance.OnCallFromSwift(File.ReadAllText("player/data/ludo.json"));
+            Engine.Run(1f);
+            Assert.Equal("Ludo", Scenes.Current);
+            Assert.Contains("client: req {\"en\":\"SIGNUP\"", Printed);
         }
 
         [Fact]
