@@ -12,6 +12,7 @@ public class DontDestroyOnLoad : MonoBehaviour
         if (Inst == null)
         {
             Inst = this;
+            DontDestroyOnLoad(this.gameObject);
         }
         else
         {
