@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour
                                 if (ALLKUKARIS[i].playerHome.way_Point[ALLKUKARIS[i].MovementStep - 1].GetComponent<LudoBoxProperty>().box_type != BoxType.Star && ALLKUKARIS[i].playerHome.way_Point[ALLKUKARIS[i].MovementStep - 1].GetComponent<LudoBoxProperty>().box_type != BoxType.HomeAdventure)
                                 {
                                     int END1 = (THISKUKARI.MovementStep + LudoMatchController.Inst.dicenumber) - 16;
-                                    if (ALLKUKARIS[i].playerHome.way_Point[ALLKUKARIS[i].MovementStep - 1] == THISKUKARI.playerHome.way_Point[END1-1])
+                                    if (END1 >= 1 && ALLKUKARIS[i].playerHome.way_Point[ALLKUKARIS[i].MovementStep - 1] == THISKUKARI.playerHome.way_Point[END1-1])
                                     {
                                         SubCanKill(i);
                                         COUNTER++;
@@ -317,7 +317,7 @@ public class GameManager : MonoBehaviour
                                     // From step -1 the target is way_Point[dice - 2]. Example:
                                     // dice 3 compares against way_Point[1].
                                     int END2 = (THISKUKARI.MovementStep + LudoMatchController.Inst.dicenumber);
-                                    if (ALLKUKARIS[i].playerHome.way_Point[ALLKUKARIS[i].MovementStep - 1] == THISKUKARI.playerHome.way_Point[END2 - 1])
+                                    if (END2 >= 1 && ALLKUKARIS[i].playerHome.way_Point[ALLKUKARIS[i].MovementStep - 1] == THISKUKARI.playerHome.way_Point[END2 - 1])
                                     {
                                         SubCanKill(i);
                                         COUNTER++;
