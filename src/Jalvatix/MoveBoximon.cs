@@ -121,14 +121,14 @@ namespace Jalvatix {
                             if (targetTower.CompareTag("EnemyTower") || targetTower.CompareTag("Unclaimed")) {
                                         if (targetTowerScript.GetTowerHealth() > 0) {
         
-                                             // At health 1 the damage is reduced by one, so an
-                                             // attack of 3 leaves 1 - 2 = -1, and an attack of 1
-                                             // leaves 0. Health 0 is what the claim branch below
+                                             // At health 1 the damage is reduced by one, and
+                                             // health never drops below 0, so an attack of 1 or
+                                             // more leaves 0. Health 0 is what the claim branch below
                                              // looks for, so the tower is taken by a later
                                              // soldier, not by this hit.
                                              if (targetTowerScript.GetTowerHealth() == 1) {
                                                   if (SoldierData.attackPower > 1) {
-                                                       targetTowerScript.SetTowerHealth(targetTowerScript.GetTowerHealth() - (SoldierData.attackPower -1) );
+                                                       targetTowerScript.SetTowerHealth(Mathf.Max(0, targetTowerScript.GetTowerHealth() - (SoldierData.attackPower -1)) );
                                                   }
                                                   else {
                                                        targetTowerScript.SetTowerHealth(targetTowerScript.GetTowerHealth() - SoldierData.attackPower );
@@ -139,7 +139,7 @@ namespace Jalvatix {
                                                   // so it fires at exactly 10 or 30.
                                                   TowerDowngradeAudioClip();
                                                   targetTowerScript.PlayDustExplosionParticle();
-                                                  targetTowerScript.SetTowerHealth(targetTowerScript.GetTowerHealth() - SoldierData.attackPower );
+                                                  targetTowerScript.SetTowerHealth(Mathf.Max(0, targetTowerScript.GetTowerHealth() - SoldierData.attackPower) );
                                              }
                                         } 
                                             else if (targetTowerScript.GetTowerHealth() == 0)
@@ -207,7 +207,7 @@ namespace Jalvatix {
         
                                              if (targetTowerScript.GetTowerHealth() == 1) {
                                                   if (SoldierData.attackPower > 1) {
-                                                       targetTowerScript.SetTowerHealth(targetTowerScript.GetTowerHealth() - (SoldierData.attackPower -1) );
+                                                       targetTowerScript.SetTowerHealth(Mathf.Max(0, targetTowerScript.GetTowerHealth() - (SoldierData.attackPower -1)) );
                                                   }
                                                   else {
                                                        targetTowerScript.SetTowerHealth(targetTowerScript.GetTowerHealth() - SoldierData.attackPower );
@@ -216,7 +216,7 @@ namespace Jalvatix {
                                              else {
                                                   TowerDowngradeAudioClip();
                                                   targetTowerScript.PlayDustExplosionParticle();
-                                                  targetTowerScript.SetTowerHealth(targetTowerScript.GetTowerHealth() - SoldierData.attackPower );
+                                                  targetTowerScript.SetTowerHealth(Mathf.Max(0, targetTowerScript.GetTowerHealth() - SoldierData.attackPower) );
                                              }
                                         } 
                                             else if (targetTowerScript.GetTowerHealth() == 0)
