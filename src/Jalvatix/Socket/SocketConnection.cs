@@ -231,9 +231,10 @@ namespace Jalvatix.Socket
         }
         void OnDestroy()
         {
-            // Throws if this is destroyed before a socket was created, including the duplicate
-            // instance removed in Awake.
-            socket.Socket.Disconnect();
+            // Nothing to disconnect if this is destroyed before a socket was created, including the
+            // duplicate instance removed in Awake.
+            if (socket != null)
+                socket.Socket.Disconnect();
         }
         public void SocketPingPong()
         {
