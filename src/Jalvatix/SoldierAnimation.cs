@@ -12,15 +12,23 @@ namespace Jalvatix
         private Animator animator;
         private MoveBoximon moveBoximonScript;
         private Vector2 direction; 
+        private Vector2 lastPosition;
         void Start()
         {
             animator = GetComponentInChildren<Animator>(); 
             moveBoximonScript = GetComponent<MoveBoximon>(); 
+            lastPosition = transform.position;
         }
         void Update()
         {
-            // direction is never assigned here, so it stays at zero; Atan2(0, 0) is 0, which
-            // always falls in the Right band.
+            // direction is the latest movement since the previous frame; before any movement it
+            // stays at zero, and Atan2(0, 0) is 0, which falls in the Right band.
+            Vector2 position = transform.position;
+            if (position != lastPosition)
+            {
+                direction = position - lastPosition;
+            }
+            lastPosition = position;
             float angle = Mathf.Atan2(direction.y,direction.x) * Mathf.Rad2Deg; 
             // Triggers are set every frame, not only when the direction changes.
             TriggerAnimation(angle); 
