@@ -42,7 +42,9 @@ namespace Jalvatix
         {
             // Unclaimed towers still update their health text but skip line and attack handling.
             if(!gameObject.CompareTag("Unclaimed"))
-                GameManager.gameManagerInstanance.GetGameStart();
+                // Idle healing runs once the match has started and stops at the tower's maximum.
+                if (GameManager.gameManagerInstanance.GetGameStart() && health < towerMaxHealth)
+                    HealthUpgradeOnIdle();
             HealthDisplayUpdate();
             if (gameObject.CompareTag("Unclaimed"))
                 return;
@@ -74,9 +76,7 @@ namespace Jalvatix
             // the excess is gone.
             numberOfAttacksUsed = inUseLines.Count;
             UpdateAttackLimit();
-            // Idle healing runs once the match has started and stops at the tower's maximum.
-            if (GameManager.gameManagerInstanance.GetGameStart() && health < towerMaxHealth)
-                HealthUpgradeOnIdle();
+            
         }
 
         private void OnMouseDown()
