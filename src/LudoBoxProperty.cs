@@ -318,8 +318,6 @@ public class LudoBoxProperty : MonoBehaviour {
         float y = 0f;
         float firstX2 = transform.GetChild(1).position.x;
         float firstY2 = transform.GetChild(1).position.y;
-        float vSpace = 0;
-        float vSpace1 = 0;
         y = firstY2;
         // tempX carries the y of child 0, not an x value; rows step down by 0.5 from there.
         tempX = firstY1;
@@ -328,20 +326,13 @@ public class LudoBoxProperty : MonoBehaviour {
                 x = firstX1 - 1;
                 tempY = firstX2 - 1;
                 if (i != 0) {
-                    vSpace = tempX + 0.5f;
-                    vSpace1 = y + 0.5f;
                     tempX -= 0.5f;
                     y -= 0.5f;
                 }
-                // On each new row every earlier token is pushed back up to the previous row
-                // height, keeping the block centred as rows are added.
+                // On each new row every earlier token is pushed up by half a row step, keeping the
+                // block centred as rows are added.
                 for (int plre = 0; plre < i; plre++) {
-                    if (PlayerAdd[plre].roundCompleted) {
-                        PlayerAdd[plre].transform.position = new Vector3(PlayerAdd[plre].transform.position.x, vSpace1, transform.GetChild(0).position.z);
-                    }
-                    else {
-                        PlayerAdd[plre].transform.position = new Vector3(PlayerAdd[plre].transform.position.x, vSpace, transform.GetChild(0).position.z);
-                    }
+                    PlayerAdd[plre].transform.position = new Vector3(PlayerAdd[plre].transform.position.x, PlayerAdd[plre].transform.position.y + 0.5f, transform.GetChild(0).position.z);
                 }
                 // A lone last token of an odd count is centred instead of placed on the left.
                 if (i == PlayerAdd.Count - 1 && PlayerAdd.Count % 2 != 0) {
