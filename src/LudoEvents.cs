@@ -174,15 +174,22 @@ public class GetGTIData
             {
                 if (playerArr[i].HasField("seatIndex"))
                 {
-                    string userName = playerArr[i].GetField("userInf").GetField("userName").ToString().Trim(new char[] { '"' });
-                    string profilePic = playerArr[i].GetField("userInf").GetField("profilePic").ToString().Trim(new char[] { '"' });
-                    int seatIndex = int.Parse(playerArr[i].GetField("seatIndex").ToString().Trim(new char[] { '"' }));
-                    string userId = playerArr[i].GetField("userId").ToString().Trim(new char[] { '"' });
-                    int TCount = int.Parse(playerArr[i].GetField("TCount").ToString().Trim(new char[] { '"' }));
-                    // Requires a score field in each seated entry; without it the remaining
-                    // players are skipped when the error is caught.
-                    int score = int.Parse(playerArr[i].GetField("score").ToString().Trim(new char[] { '"' }));
-                    SocketEventReceiverPlaying.Inst.GenerateJointPlayer(playerArr[i], userName, profilePic, seatIndex, TCount, userId, score);
+                    try
+                    {
+                        string userName = playerArr[i].GetField("userInf").GetField("userName").ToString().Trim(new char[] { '"' });
+                        string profilePic = playerArr[i].GetField("userInf").GetField("profilePic").ToString().Trim(new char[] { '"' });
+                        int seatIndex = int.Parse(playerArr[i].GetField("seatIndex").ToString().Trim(new char[] { '"' }));
+                        string userId = playerArr[i].GetField("userId").ToString().Trim(new char[] { '"' });
+                        int TCount = int.Parse(playerArr[i].GetField("TCount").ToString().Trim(new char[] { '"' }));
+                        // Requires a score field in each seated entry; without it only that
+                        // entry is skipped when the error is caught.
+                        int score = int.Parse(playerArr[i].GetField("score").ToString().Trim(new char[] { '"' }));
+                        SocketEventReceiverPlaying.Inst.GenerateJointPlayer(playerArr[i], userName, profilePic, seatIndex, TCount, userId, score);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        UnityEngine.Debug.Log(ex.StackTrace.ToString());
+                    }
                 }
             }
         }
