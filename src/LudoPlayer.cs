@@ -145,7 +145,7 @@ public class LudoPlayer : MonoBehaviour
 
 
 
-        StartCoroutine(MovementAnimation((bool completed) =>
+        move_animation = StartCoroutine(MovementAnimation((bool completed) =>
         {
 
             // The callback runs after the walk ends: first the reset for reaching the destination,
@@ -491,7 +491,8 @@ public class LudoPlayer : MonoBehaviour
         "scale", new Vector3(1f, 1f, 1f),
         "time", 0.1f));
 
-        iTween.Stop();
+        yield return new WaitForSeconds(0.3f);
+        iTween.Stop(gameObject);
     }
 
     internal void SetPlayerIndex()
@@ -556,7 +557,7 @@ public class LudoPlayer : MonoBehaviour
     {
         SoundManager.Inst.PlaySound(LudoGS.Inst.TokenKill);
         Debug.Log("STAR GO ANIMMMM>>::" + MovementStep);
-        StartCoroutine(GoHomeAnimation());
+        home_animation = StartCoroutine(GoHomeAnimation());
     }
     public IEnumerator GoHomeAnimation()
     {
@@ -569,7 +570,7 @@ public class LudoPlayer : MonoBehaviour
         {
             while (MovementStep >= 0 && !check)
             {
-                Vector3 pos = playerHome.way_Point[MovementStep - 1].position;
+                Vector3 pos = MovementStep > 0 ? playerHome.way_Point[MovementStep - 1].position : playerHome.HomeAdventure.transform.GetChild(0).position;
 
                 if (GS.Inst.gameMode == GS.GAME_MODE.ONLY_KILL)
                 {
@@ -612,8 +613,8 @@ public class LudoPlayer : MonoBehaviour
                     check = true;
 
                 }
+                yield return new WaitForSeconds(0);
             }
-            yield return new WaitForSeconds(0);
         }
 
     }
