@@ -268,10 +268,10 @@ namespace Rummy
                         {
                             // The open-pile tutorial step allows at most three selected cards,
                             // matching the three cards it highlights.
-                            if (RummyGS.Inst.SelectedCard.Count < 3)
+                            if (RummyGS.Inst.SelectedCard.Count < 3 && !select)
                             {
                                 // The pointer hint must exist as a child named SetCardHand; a
-                                // second tap on the same card would find it already destroyed.
+                                // card already selected is skipped, as its hint is gone.
                                 Destroy(this.transform.Find("SetCardHand").gameObject);
                                 CardSelect();
                             }
