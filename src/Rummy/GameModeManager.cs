@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using DG.Tweening;
 using System.Linq;
 using BestHTTP.SocketIO;
@@ -210,7 +211,7 @@ namespace Rummy
                 {
                     // ToString of the field is parsed directly; a value that is not a plain number
                     // makes float.Parse throw.
-                    ServerList.Add(float.Parse(Data[i].GetField("cpp").ToString()));
+                    ServerList.Add(float.Parse(Data[i].GetField("cpp").ToString(), CultureInfo.InvariantCulture));
                     // The raw id text is trimmed of the configured characters before it is stored.
                     CatidList.Add(Data[i].GetField("_id").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
                 }
@@ -219,7 +220,7 @@ namespace Rummy
             {
                 for (int i = 0; i < Data.Count; i++)
                 {
-                    ServerList.Add(float.Parse(Data[i].GetField("fee").ToString()));
+                    ServerList.Add(float.Parse(Data[i].GetField("fee").ToString(), CultureInfo.InvariantCulture));
                     CatidList.Add(Data[i].GetField("_id").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
                 }
             }
@@ -228,7 +229,7 @@ namespace Rummy
                 Debug.Log("<color> ♥ DEAL RUMMY </color>");
                 for (int i = 0; i < Data.Count; i++)
                 {
-                    ServerList.Add(float.Parse(Data[i].GetField("fee").ToString()));
+                    ServerList.Add(float.Parse(Data[i].GetField("fee").ToString(), CultureInfo.InvariantCulture));
                     CatidList.Add(Data[i].GetField("_id").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
                 }
             }
@@ -236,7 +237,7 @@ namespace Rummy
             {
                 for (int i = 0; i < Data.Count; i++)
                 {
-                    ServerList.Add(float.Parse(Data[i].GetField("min").ToString()));
+                    ServerList.Add(float.Parse(Data[i].GetField("min").ToString(), CultureInfo.InvariantCulture));
                     CatidList.Add(Data[i].GetField("_id").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
                 }
             }
