@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using UnityEngine.UI;
 using UnityEngine;
@@ -81,7 +82,7 @@ namespace Rummy
             // count is taken from the rounded value.
             double num = Math.Round(no, 2);
 
-            string[] numArray = num.ToString().Split('.');
+            string[] numArray = num.ToString(CultureInfo.InvariantCulture).Split('.');
 
             int var_part1 = numArray[0].Length;
 
