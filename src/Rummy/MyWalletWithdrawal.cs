@@ -77,8 +77,10 @@ public class MyWalletWithdrawal : MonoBehaviour {
         RummySoundManager.Inst.OnClickBtnSound();
         transform.localScale = Vector3.one;
         // Balance is refreshed from the profile each time the panel opens, and the previous input
-        // amount is kept.
+        // amount is kept, except that an empty field starts again at "0".
         MyWalletWithdrawalCashbgtxt.text= GameManager.Inst._userProfile.Rs.ToString();
+        if (string.IsNullOrEmpty(inputFieldToWithdrawal.text))
+            inputFieldToWithdrawal.text = "0";
 
       float TotalAmount=float.Parse(MyWalletWithdrawalCashbgtxt.text) - float.Parse(inputFieldToWithdrawal.text);
         TotalWithdrawalAmountValue.text = "₹ " + MyWalletWithdrawalCashbgtxt.text + " - ₹" + inputFieldToWithdrawal.text + " = ₹" +TotalAmount.ToString();
