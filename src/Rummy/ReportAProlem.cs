@@ -54,18 +54,20 @@ namespace Rummy
             // would append to the previous list.
             _dropDown.options.Clear();
             commentInput.text = "";
+            _category.Insert(0, "");
             _dropDown.AddOptions(_category);
+            _dropDown.value = 0;
             // A full-size SelectIssueTxt doubles as the flag that no category has been picked yet.
             ShowSelectIssueTxt(Vector3.one);
             OpenUi(Vector3.one);
         }
         /// <summary>
-        /// Any change of category hides the prompt, and its zero scale is what Submit reads as a
-        /// chosen issue.
+        /// Choosing a real category (past the empty first entry) hides the prompt, and its zero
+        /// scale is what Submit reads as a chosen issue.
         /// </summary>
         public void OnValueChangeOfCategory()
         {
-            ShowSelectIssueTxt(Vector3.zero);
+            ShowSelectIssueTxt(_dropDown.value > 0 ? Vector3.zero : Vector3.one);
         }
         public void OnClickButton(string btnName)
         {

@@ -547,6 +547,7 @@ namespace Games.Tests
             Do("call ReportAProlem OnClickButton Submit");
             Assert.Equal(Vector3.one, ErrorMessage.Inst.transform.localScale);
             Assert.DoesNotContain("RAP", Sent);
+            ReportAProlem.Inst._dropDown.value = 1;
             Do("call ReportAProlem OnValueChangeOfCategory", "type CommentsInputField Cards missing", "call ReportAProlem OnClickButton Submit");
             Assert.Contains("client: req {\"en\":\"RAP\",\"data\":{\"category\":\"Cards\",\"msg\":\"Cards missing\"}}", Sent);
 
