@@ -1,6 +1,7 @@
 using DG.Tweening;
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -182,15 +183,15 @@ namespace Rummy
                     // The cpp value feeds the marker labels, and _id feeds the table request. The
                     // trim strips the characters in trim_char_arry from the id, which is the JSON
                     // text form of the field.
-                    ServerList.Add(float.Parse(Data[i].GetField("cpp").ToString()));
+                    ServerList.Add(float.Parse(Data[i].GetField("cpp").ToString(), CultureInfo.InvariantCulture));
                     CatidList.Add(Data[i].GetField("_id").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
                     if (i == 0)
                     {
-                        minval = double.Parse(Data[i].GetField("cpp").ToString());
+                        minval = double.Parse(Data[i].GetField("cpp").ToString(), CultureInfo.InvariantCulture);
                     }
                     else if (i == Data.Count - 1)
                     {
-                        maxval = double.Parse(Data[i].GetField("cpp").ToString());
+                        maxval = double.Parse(Data[i].GetField("cpp").ToString(), CultureInfo.InvariantCulture);
                     }
                 }
                 // The slider is rebuilt before the markers are spawned, because
