@@ -69,9 +69,9 @@ namespace Rummy
         /// </summary>
         public void SocketConnectionStart(string socketURL)
         {
-            if (socket != null && socket.Socket.IsOpen)
+            if (socket != null)
             {
-                socket.Socket.Disconnect();
+                socket.Close();
             }
 
             isSocketClosed = false;
