@@ -82,11 +82,11 @@ public class TempAPiCall : MonoBehaviour
         {
             responeData = www.text;
             Debug.Log(responeData);
-            PreLoader.Inst.SetPreLoaderText("Loading...");
-            PreLoader.Inst.StartPreLoader();
         JSONObject responseData = new JSONObject(responeData);
         if (bool.Parse(responseData.GetField("status").ToString()))
         {
+            PreLoader.Inst.SetPreLoaderText("Loading...");
+            PreLoader.Inst.StartPreLoader();
             string UToken = responseData.GetField("data").GetField("utoken").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
             Debug.Log("UToken => received");
             utoken = UToken;
@@ -101,6 +101,10 @@ public class TempAPiCall : MonoBehaviour
             CallbackTarget.Instance.signUpData.utoken = UToken;
          SocketHendler.Inst.SendData(SocketEventManager.Inst.SignUp(Game_Mode, UserId.text.ToString(), UserName.text.ToString(), UToken,0,false));
         
+        }
+        else
+        {
+            Debug.LogError("Api Error::" + responeData);
         }
         }
         else
