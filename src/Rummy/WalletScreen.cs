@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -96,10 +97,10 @@ namespace Rummy
             print("<Color=green><b> ❤️ RmGameBonus ❤️ </b></Color>" + Data.GetField("RmGameBonus").ToString());
             print("<Color=green><b> ❤️ totalcash ❤️ </b></Color>" + Data.GetField("totalcash").ToString());
 
-            // Double.Parse uses the current culture, so a value like "12.5" parses differently
-            // where the decimal separator is a comma; a non-numeric value throws before any text
+            // Double.Parse uses the invariant culture, so a value like "12.5" parses the same
+            // on every device; a non-numeric value throws before any text
             // is updated.
-            GameManager.Inst._userProfile.Rs = Double.Parse(Data.GetField("totalcash").ToString());
+            GameManager.Inst._userProfile.Rs = Double.Parse(Data.GetField("totalcash").ToString(), CultureInfo.InvariantCulture);
 
             WalletDataTotalCash.text = Data.GetField("totalcash").ToString();
             WinningswalletRs.text = "₹ " + Data.GetField("Winning").ToString();
