@@ -177,8 +177,7 @@ public class RummySoundManager : MonoBehaviour
     {
         if (SoundOnOffCheck == 1)
         {
-            asCard_PickSource.clip = Card_PickClip;
-            asCard_PickSource.Play();
+            asClockTicking5SecsLeftSource.Play();
         }
     }
 
