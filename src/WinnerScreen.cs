@@ -138,6 +138,9 @@ public class WinnerScreen : MonoBehaviour
         // switches it over.
         Player2Loser.transform.localScale = Vector3.one;
         Player2Winner.transform.localScale = Vector3.zero;
+        Player3Winner.transform.localScale = Vector3.zero;
+        Player4Winner.transform.localScale = Vector3.zero;
+        ResetWinningData();
 
         // Loops over the JSON count but reads the parsed data, so both lists must have the same
         // length and order.
@@ -204,7 +207,7 @@ public class WinnerScreen : MonoBehaviour
                     Player4.transform.localScale = Vector3.zero;
 
                     // Only the names cleared in Start and ResetWinningData mark slots as free;
-                    // nothing shown here clears them between games.
+                    // SetWinnerData clears them before filling the slots.
                     if (Player2NameLoser.text == "")
                     {
                         SetUname(Player2NameLoser, getWDData.data.playerInfo[i].userName, Player2SeatIndexLoser, getWDData.data.playerInfo[i].seatIndex.ToString());

@@ -367,6 +367,8 @@ namespace Games.Tests
             Assert.Equal(Vector3.one, Obj("PLAY_AGAIN").transform.localScale);
             Do("wait 3.1");
             Assert.Equal(Vector3.zero, Obj("PLAY_AGAIN").transform.localScale);
+            Do("server {'en':'WD','data':{'playerInfo':[{'w':1,'chips':20,'userName':'Me','profilePic':'avatar1','seatIndex':0,'score':'0','status':'firstwinner','_id':'u1'},{'w':0,'chips':10,'userName':'Ann','profilePic':'avatar2','seatIndex':1,'score':'0','status':'loser','_id':'u2'},{'w':0,'chips':10,'userName':'Ben','profilePic':'avatar3','seatIndex':2,'score':'0','status':'loser','_id':'u3'}],'rematch':true,'gameEndReason':''}}");
+            Assert.Equal(("Ann", "Ben"), (Text("Player2NameLoser"), Text("player3Name")));
         }
 
         [Fact]
