@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -1291,7 +1292,7 @@ namespace Rummy
             string card = data.GetField("card").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
             // "t" is the declare time limit in seconds, passed to the local player's declare
             // timer.
-            float t = float.Parse(data.GetField("t").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+            float t = float.Parse(data.GetField("t").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
             string uid = data.GetField("uid").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
             StartCoroutine(CardThrow(uid,si,card,true,true));
             PlayerController.Inst._gameState = GameState.Finish;

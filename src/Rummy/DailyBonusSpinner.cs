@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// This class handles spinning the wheel
@@ -97,14 +98,12 @@ namespace Rummy
 
             for (int i = 0; i < Data.GetField("invArray").Count; i++)
             {
-                // Parsed with the current culture, so a decimal point may be read differently on
-                // some locales.
-                HowToGetMoreBonus.Inst.InvitedBonusPercentageValue.Add(float.Parse(Data.GetField("invArray")[i].ToString()));
+                HowToGetMoreBonus.Inst.InvitedBonusPercentageValue.Add(float.Parse(Data.GetField("invArray")[i].ToString(), CultureInfo.InvariantCulture));
             }
 
             for (int i = 0; i < Data.GetField("dayArray").Count; i++)
             {
-                HowToGetMoreBonus.Inst.DailyStreakPercentageValue.Add(float.Parse(Data.GetField("dayArray")[i].ToString()));
+                HowToGetMoreBonus.Inst.DailyStreakPercentageValue.Add(float.Parse(Data.GetField("dayArray")[i].ToString(), CultureInfo.InvariantCulture));
             }
 
           
@@ -113,7 +112,7 @@ namespace Rummy
             HowToGetMoreBonus.Inst.SetInviteBonusValue(HowToGetMoreBonus.Inst.InvitedBonusPercentageValue);
 
             // A bonus of zero or less clears the highlight by passing -1.
-            if (float.Parse(Data.GetField("invBonus").ToString()) <= 0)
+            if (float.Parse(Data.GetField("invBonus").ToString(), CultureInfo.InvariantCulture) <= 0)
             {
                 HowToGetMoreBonus.Inst.SetInvitedImage(-1);
 
@@ -125,7 +124,7 @@ namespace Rummy
                     
 
                     // Exact float match; a value not in the tier list leaves nothing highlighted.
-                    if (float.Parse(Data.GetField("invBonus").ToString()) == float.Parse(Data.GetField("invArray")[i].ToString()))
+                    if (float.Parse(Data.GetField("invBonus").ToString(), CultureInfo.InvariantCulture) == float.Parse(Data.GetField("invArray")[i].ToString(), CultureInfo.InvariantCulture))
                     {
                         HowToGetMoreBonus.Inst.SetInvitedImage(i);
                     }
@@ -134,7 +133,7 @@ namespace Rummy
                 }
             }
 
-            if (float.Parse(Data.GetField("dsBonus").ToString()) <= 0)
+            if (float.Parse(Data.GetField("dsBonus").ToString(), CultureInfo.InvariantCulture) <= 0)
             {
                 HowToGetMoreBonus.Inst.SetDailyStreakImage(-1);
                 
@@ -145,7 +144,7 @@ namespace Rummy
                 {
                     
 
-                    if (float.Parse(Data.GetField("dsBonus").ToString()) == float.Parse(Data.GetField("dayArray")[i].ToString()))
+                    if (float.Parse(Data.GetField("dsBonus").ToString(), CultureInfo.InvariantCulture) == float.Parse(Data.GetField("dayArray")[i].ToString(), CultureInfo.InvariantCulture))
                     {
                         HowToGetMoreBonus.Inst.SetDailyStreakImage(i);
                     }
@@ -165,7 +164,7 @@ namespace Rummy
             InvitebonusText.text = data.GetField("invBonus").ToString().Trim(trim_char_arry) + " % ";
 
             // Total is the plain sum of the two percentages, for example 5 + 10 gives 15.
-            float finalTotalAmount = float.Parse(data.GetField("dsBonus").ToString().Trim(trim_char_arry)) + float.Parse(data.GetField("invBonus").ToString().Trim(trim_char_arry));
+            float finalTotalAmount = float.Parse(data.GetField("dsBonus").ToString().Trim(trim_char_arry), CultureInfo.InvariantCulture) + float.Parse(data.GetField("invBonus").ToString().Trim(trim_char_arry), CultureInfo.InvariantCulture);
             TotalWinningsText.text = finalTotalAmount.ToString();
 
             

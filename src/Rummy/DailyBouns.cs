@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
 using System.Collections.Generic;
+using System.Globalization;
 namespace Rummy
 {
     /// <summary>
@@ -46,9 +47,7 @@ namespace Rummy
            JSONObject a = new JSONObject(Data.GetField("chips_array").ToString());
             for (int i = 0; i < a.Count; i++)
             {
-                // float.Parse follows the current culture, so on a device that uses a decimal
-                // comma, a value such as "1.5" will not parse as 1.5.
-                float Chipsvalue = float.Parse(a[i].ToString());
+                float Chipsvalue = float.Parse(a[i].ToString(), CultureInfo.InvariantCulture);
                 DailyBonusListValue.Add(Chipsvalue);
             }
             // The chip amounts are filled in even when the bonus turns out to be already taken, so

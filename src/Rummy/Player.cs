@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -523,9 +524,9 @@ namespace Rummy
             // The fields "cutch", "ps" and "bv" must be present. Their string form is trimmed of
             // the configured characters, presumably quotes, and double.Parse throws if what
             // remains is not numeric.
-            cutchipsToshow = double.Parse(data.GetField("cutch").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-            pointToshow = double.Parse(data.GetField("ps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-            bootValueToshow = double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+            cutchipsToshow = double.Parse(data.GetField("cutch").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+            pointToshow = double.Parse(data.GetField("ps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+            bootValueToshow = double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
 
             // Hides the breakdown rows so that only the summary background appears when the panel
             // opens.

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Threading.Tasks;
+using System.Globalization;
 
 namespace Rummy
 {
@@ -321,11 +322,11 @@ namespace Rummy
                 // In raise rummy, the boot value and the next and maximum values arrive with every
                 // turn. Each is stored, and boot and next are animated, only when it differs from
                 // the value already held.
-                if (GameManager.Inst._tableInfo.BootValue != double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry)))
+                if (GameManager.Inst._tableInfo.BootValue != double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture))
                 {
                     try
                     {
-                        GameManager.Inst._tableInfo.BootValue = double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                        GameManager.Inst._tableInfo.BootValue = double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         Debug.Log("<color>CurrentPtValue::</color>" + GameManager.Inst._tableInfo.BootValue.ToString());
                         GameObject.Find("CurrentPtValue").GetComponent<RaiseTextAnimation>().value = GameManager.Inst._tableInfo.BootValue.ToString();
                         GameObject.Find("CurrentPtValue").GetComponent<RaiseTextAnimation>().AnimationScale(Vector3.zero);
@@ -337,11 +338,11 @@ namespace Rummy
                         Debug.LogError("Exception -> "+e.ToString());
                     }
                 }
-                if (GameManager.Inst._tableInfo.RaiseNextValue != float.Parse(data.GetField("next").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry)))
+                if (GameManager.Inst._tableInfo.RaiseNextValue != float.Parse(data.GetField("next").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture))
                 {
                     try
                     {
-                        GameManager.Inst._tableInfo.RaiseNextValue = float.Parse(data.GetField("next").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                        GameManager.Inst._tableInfo.RaiseNextValue = float.Parse(data.GetField("next").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         Debug.Log("<color>NextPtValue::</color>" + GameManager.Inst._tableInfo.RaiseNextValue.ToString());
                         GameObject.Find("NextPtValue").GetComponent<RaiseTextAnimation>().value = GameManager.Inst._tableInfo.RaiseNextValue.ToString();
                         GameObject.Find("NextPtValue").GetComponent<RaiseTextAnimation>().AnimationScale(Vector3.zero);
@@ -351,9 +352,9 @@ namespace Rummy
                         Debug.LogError("Exception -> " + e.ToString());
                     }
                 }
-                if (GameManager.Inst._tableInfo.RaiseMaxValue != float.Parse(data.GetField("maxbv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry)))
+                if (GameManager.Inst._tableInfo.RaiseMaxValue != float.Parse(data.GetField("maxbv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture))
                 {
-                    GameManager.Inst._tableInfo.RaiseMaxValue = float.Parse(data.GetField("maxbv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                    GameManager.Inst._tableInfo.RaiseMaxValue = float.Parse(data.GetField("maxbv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                     Debug.Log("<color>RaiseMaxValue::</color>" + GameManager.Inst._tableInfo.RaiseMaxValue.ToString());
                 }
                 // Tells other UI that the raise header values came from a turn event.
@@ -544,15 +545,15 @@ namespace Rummy
                         playerList[i]._playerDetails.userName = playerData.GetField("un").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
                         playerList[i]._playerDetails.profilePicture = playerData.GetField("pp").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
                         playerList[i]._playerDetails.seatIndex = int.Parse(playerData.GetField("si").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-                        playerList[i]._playerDetails.userChips = double.Parse(playerData.GetField("Chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                        playerList[i]._playerDetails.userChips = double.Parse(playerData.GetField("Chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         // Raise rummy shows table chips as cash; other variants read "totalCash".
                         if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.RAISE_RUMMY))
-                            playerList[i]._playerDetails.userCash = double.Parse(playerData.GetField("Chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                            playerList[i]._playerDetails.userCash = double.Parse(playerData.GetField("Chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         else
-                            playerList[i]._playerDetails.userCash = double.Parse(playerData.GetField("totalCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                            playerList[i]._playerDetails.userCash = double.Parse(playerData.GetField("totalCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.DEALS_RUMMY) || GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.CLASSIC))
                         {
-                            Debug.Log("PTS DEALRUMMY" + double.Parse(playerData.GetField("tdps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry)));
+                            Debug.Log("PTS DEALRUMMY" + double.Parse(playerData.GetField("tdps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture));
 
                             string statuscheck = playerData.GetField("s").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
 
@@ -562,19 +563,19 @@ namespace Rummy
                             // "tScore" to "tdps". Otherwise "tdps" alone is used.
                             if (statuscheck == "drop")
                             {
-                                totalPoint= double.Parse(playerData.GetField("tdps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-                                double newadd = double.Parse(playerData.GetField("tScore").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                                totalPoint= double.Parse(playerData.GetField("tdps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+                                double newadd = double.Parse(playerData.GetField("tScore").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                                 totalPoint += newadd;
                             }
                             else
                             {
-                                totalPoint = double.Parse(playerData.GetField("tdps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                                totalPoint = double.Parse(playerData.GetField("tdps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                             }
 
                             playerList[i]._playerDetails.userPoint = totalPoint;
                         }
                         else
-                            playerList[i]._playerDetails.userPoint = double.Parse(playerData.GetField("dps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                            playerList[i]._playerDetails.userPoint = double.Parse(playerData.GetField("dps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         playerList[i]._seatStatus = SeatStatus.Allowed;
                         playerList[i]._playerDetails.userStatus = playerData.GetField("s").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
                         SetPlayerDataOnTable(playerList[i]);
@@ -1265,7 +1266,7 @@ namespace Rummy
                     // after a drop.
                     if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.POOL_RUMMY) || GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.DEALS_RUMMY) || GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.CLASSIC))
                     {
-                        playerList[i]._playerDetails.userPoint = double.Parse(data.GetField("dps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                        playerList[i]._playerDetails.userPoint = double.Parse(data.GetField("dps").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         playerList[i].UserChips.GetComponent<Text>().text = playerList[i]._playerDetails.userPoint.ToString() + " PTS";
                         playerList[i].UserChips.transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.zero;
                     }
@@ -1497,7 +1498,7 @@ namespace Rummy
         internal void UpdateUserPlayingCash(JSONObject data)
         {
             int _seatIndex = int.Parse(data.GetField("si").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-            double upc = double.Parse(data.GetField("upc").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+            double upc = double.Parse(data.GetField("upc").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
             string _reason = data.GetField("reason").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
             string _uid = data.GetField("uid").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
             for (int i = 0; i < playerList.Count; i++)
@@ -1537,9 +1538,9 @@ namespace Rummy
         internal void UpdateUserChipsOnTable(JSONObject data)
         {
             int _seatIndex = int.Parse(data.GetField("si").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-            double userChipBalanceOnTable = double.Parse(data.GetField("chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-            double userCashBalanceOnTable = double.Parse(data.GetField("totalCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-            double upc = double.Parse(data.GetField("upc").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+            double userChipBalanceOnTable = double.Parse(data.GetField("chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+            double userCashBalanceOnTable = double.Parse(data.GetField("totalCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+            double upc = double.Parse(data.GetField("upc").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
             try
             {
                 for (int i = 0; i < playerList.Count; i++)
@@ -1563,8 +1564,8 @@ namespace Rummy
                                 if (_seatIndex.Equals(GameManager.Inst._userProfile.UserSeatIndex))
                                 {
                                     Debug.Log("in Update my cash Info>>>>>>>");
-                                    GameManager.Inst._userProfile.Chips = double.Parse(data.GetField("chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-                                    GameManager.Inst._userProfile.Rs = double.Parse(data.GetField("totalCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                                    GameManager.Inst._userProfile.Chips = double.Parse(data.GetField("chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+                                    GameManager.Inst._userProfile.Rs = double.Parse(data.GetField("totalCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                                     GameObject BalanceInfomationParent = PlayingUI.Inst.UserAccount.transform.Find("BalanceInfo").gameObject;
                                     // Friend and cash games show the cash balance; practice shows
                                     // chips.
@@ -1582,8 +1583,8 @@ namespace Rummy
                                 //If User Chips Balance is Changed on Table for Pool Rummy
                                 if (_seatIndex.Equals(GameManager.Inst._userProfile.UserSeatIndex))
                                 {
-                                    GameManager.Inst._userProfile.Chips = double.Parse(data.GetField("chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-                                    GameManager.Inst._userProfile.Rs = double.Parse(data.GetField("totalCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                                    GameManager.Inst._userProfile.Chips = double.Parse(data.GetField("chips").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
+                                    GameManager.Inst._userProfile.Rs = double.Parse(data.GetField("totalCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                                     // Pool rummy shows the event's "totalCash" in the header, only
                                     // for the local seat.
                                     PlayingUI.Inst.UserAccount.transform.Find("BalanceInfo").gameObject.transform.Find("totalBalance").GetComponent<Text>().text = GameManager.Inst.GetFormatedValue(userCashBalanceOnTable);
@@ -1972,7 +1973,7 @@ namespace Rummy
                                         PlayingUI.Inst.RummyTypeTxt.GetComponent<Text>().text = GameManager.Inst._tableInfo.TableName;
                                     }
                                 }
-                                GameManager.Inst._tableInfo._poolRummyPrizeValue = double.Parse(data.GetField("prize").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                                GameManager.Inst._tableInfo._poolRummyPrizeValue = double.Parse(data.GetField("prize").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                                 if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.POOL_RUMMY) || GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.DEALS_RUMMY) || GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.CLASSIC))
                                 {
                                     PlayingUI.Inst.TotalWinningUiForPull.GetComponent<Text>().text = GameManager.Inst._tableInfo._poolRummyPrizeValue.ToString();
@@ -1995,21 +1996,21 @@ namespace Rummy
                 }
                 if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.RAISE_RUMMY))
                 {
-                    if (GameManager.Inst._tableInfo.BootValue != double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry)))
+                    if (GameManager.Inst._tableInfo.BootValue != double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture))
                     {
-                        GameManager.Inst._tableInfo.BootValue = double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                        GameManager.Inst._tableInfo.BootValue = double.Parse(data.GetField("bv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                     }
-                    if (GameManager.Inst._tableInfo.RaiseNextValue != float.Parse(data.GetField("next").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry)))
+                    if (GameManager.Inst._tableInfo.RaiseNextValue != float.Parse(data.GetField("next").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture))
                     {
-                        GameManager.Inst._tableInfo.RaiseNextValue = float.Parse(data.GetField("next").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                        GameManager.Inst._tableInfo.RaiseNextValue = float.Parse(data.GetField("next").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                     }
-                    if (GameManager.Inst._tableInfo.RaiseMaxValue != float.Parse(data.GetField("maxbv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry)))
+                    if (GameManager.Inst._tableInfo.RaiseMaxValue != float.Parse(data.GetField("maxbv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture))
                     {
-                        GameManager.Inst._tableInfo.RaiseMaxValue = float.Parse(data.GetField("maxbv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                        GameManager.Inst._tableInfo.RaiseMaxValue = float.Parse(data.GetField("maxbv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                     }
                     if (data.HasField("cutCash"))
                     {
-                        double cutCash = double.Parse(data.GetField("cutCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                        double cutCash = double.Parse(data.GetField("cutCash").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
                         for (int i = 0; i < Inst.playerList.Count; i++)
                         {
                             Inst.playerList[i].UserChips.GetComponent<Text>().text = cutCash.ToString();
@@ -2543,7 +2544,7 @@ namespace Rummy
             JSONObject _assignedPlayerIndex = new JSONObject();
             _assignedPlayerIndex = data.GetField("asi");
             // "Timer" is the declare time left, passed to the declare countdown.
-            float timeWaitTill = float.Parse(data.GetField("Timer").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+            float timeWaitTill = float.Parse(data.GetField("Timer").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
 
 
             for (int i = 0; i < playerList.Count; i++)
@@ -2871,7 +2872,7 @@ namespace Rummy
         {
             string totalcollectedvalue = data.GetField("pv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
             // The prize is stored for all variants but shown only for pool, deals and classic.
-            GameManager.Inst._tableInfo._poolRummyPrizeValue = double.Parse(data.GetField("prize").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
+            GameManager.Inst._tableInfo._poolRummyPrizeValue = double.Parse(data.GetField("prize").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry), CultureInfo.InvariantCulture);
             if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.POOL_RUMMY) || GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.DEALS_RUMMY) || GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.CLASSIC))
             {
                 PlayingUI.Inst.TotalWinningUiForPull.GetComponent<Text>().text = GameManager.Inst._tableInfo._poolRummyPrizeValue.ToString();

@@ -205,15 +205,15 @@ namespace Rummy
                 // lists stay cleared, and ServerList[0] below has nothing to read.
                 for (int i = 0; i < Data.Count; i++)
                 {
-                    ServerList.Add(float.Parse(Data[i].GetField("fee").ToString()));
+                    ServerList.Add(float.Parse(Data[i].GetField("fee").ToString(), CultureInfo.InvariantCulture));
                     CatidList.Add(Data[i].GetField("_id").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
                     if (i == 0)
                     {
-                        minval = double.Parse(Data[i].GetField("fee").ToString());
+                        minval = double.Parse(Data[i].GetField("fee").ToString(), CultureInfo.InvariantCulture);
                     }
                     else if (i == Data.Count - 1)
                     {
-                        maxval = double.Parse(Data[i].GetField("fee").ToString());
+                        maxval = double.Parse(Data[i].GetField("fee").ToString(), CultureInfo.InvariantCulture);
                     }
                 }
                 SliderPart(Data.Count);

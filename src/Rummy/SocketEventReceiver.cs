@@ -1,5 +1,6 @@
 // Rummy's message dispatcher: hands each server message from SocketHendler.OnSocketResponse to its handler by "en".
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -223,18 +224,18 @@ namespace Rummy
             table.TableId = Value(data, "_id");
             table.TableName = Value(data, "table_name");
             table.TableTheme = Value(data, "theme");
-            table.BootValue = double.Parse(Value(data, "bv"));
+            table.BootValue = double.Parse(Value(data, "bv"), CultureInfo.InvariantCulture);
             if (data.HasField("prize"))
             {
-                table._poolRummyPrizeValue = double.Parse(Value(data, "prize"));
+                table._poolRummyPrizeValue = double.Parse(Value(data, "prize"), CultureInfo.InvariantCulture);
             }
             if (data.HasField("next"))
             {
-                table.RaiseNextValue = float.Parse(Value(data, "next"));
+                table.RaiseNextValue = float.Parse(Value(data, "next"), CultureInfo.InvariantCulture);
             }
             if (data.HasField("maxbv"))
             {
-                table.RaiseMaxValue = float.Parse(Value(data, "maxbv"));
+                table.RaiseMaxValue = float.Parse(Value(data, "maxbv"), CultureInfo.InvariantCulture);
             }
             manager._tableInfo = table;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 namespace Rummy
 {
@@ -547,7 +548,7 @@ namespace Rummy
             Debug.LogError(Time.time + "<Color=Blue> WinnerIds.Count>>>>>>>>>>" + WinnerIds.Count);
             // userChips must parse as a float. This call is outside the try block, so a bad value
             // throws out to the caller's handler.
-            float chipsInt = float.Parse(userChips);
+            float chipsInt = float.Parse(userChips, CultureInfo.InvariantCulture);
             ((RectTransform)userCell.winlbl.GetComponent<RectTransform>()).localScale = Vector3.zero;
 
             userCell.SetProfile(profilePath);
