@@ -360,9 +360,9 @@ namespace Rummy
         internal void SetPickCardData(string cardName, GameObject CardObj,CardType _cardType)
         {
             var cardArr = cardName.Split('-');
-            var _cardCat = ((string)cardArr[0]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
-            var _cardVal = ((string)cardArr[1]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
-            string _cardDeck = ((string)cardArr[2]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
+            var _cardCat = cardArr[0].Trim(ELDAVEXConfig.Inst.trim_char_arry);
+            var _cardVal = cardArr[1].Trim(ELDAVEXConfig.Inst.trim_char_arry);
+            string _cardDeck = cardArr[2].Trim(ELDAVEXConfig.Inst.trim_char_arry);
             // The sprite key leaves out the deck, so both decks share one picture per card.
             string str = _cardCat + "-" + _cardVal;
             CardObj.GetComponent<Image>().sprite = ITLIONGC.Inst.GetSprite(str);
@@ -1600,10 +1600,10 @@ namespace Rummy
                     string CardName = UpdatedCardList[i][j];
                     var CardArr = CardName.Split('-');
                     CardDetail temp = new CardDetail();
-                    temp.type = ((string)CardArr[0]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
-                    temp.number = int.Parse(((string)CardArr[1]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-                    temp.deck = int.Parse(((string)CardArr[2]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry));
-                    temp.name = ((string)CardName).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
+                    temp.type = CardArr[0].Trim(ELDAVEXConfig.Inst.trim_char_arry);
+                    temp.number = int.Parse(CardArr[1].Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                    temp.deck = int.Parse(CardArr[2].Trim(ELDAVEXConfig.Inst.trim_char_arry));
+                    temp.name = CardName.Trim(ELDAVEXConfig.Inst.trim_char_arry);
                     PlayerController.Inst._myCardList.Add(temp);
                 }
             }
@@ -1616,9 +1616,9 @@ namespace Rummy
         {
             obj.transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.zero;
             var _cardArr = str.Split('-');
-            var _cardCat = ((string)_cardArr[0]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
-            var _cardVal = ((string)_cardArr[1]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
-            string _cardDeck = ((string)_cardArr[2]).ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
+            var _cardCat = _cardArr[0].Trim(ELDAVEXConfig.Inst.trim_char_arry);
+            var _cardVal = _cardArr[1].Trim(ELDAVEXConfig.Inst.trim_char_arry);
+            string _cardDeck = _cardArr[2].Trim(ELDAVEXConfig.Inst.trim_char_arry);
             string cardBack = RummyGS.Inst.retruncardname(str);
             obj.GetComponent<Image>().sprite = ITLIONGC.Inst.GetSprite(cardBack);
             obj.GetComponent<CardController>().type = _cardCat;
@@ -2447,8 +2447,8 @@ namespace Rummy
             for (int i = 0; i < dscObj.Count; i++)
             {
                 var _cardArr = dscObj[i].ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry).Split('-');
-                string _cardCat = ((string)_cardArr[0]).ToString();
-                string _cardVal = ((string)_cardArr[1]).ToString();
+                string _cardCat = _cardArr[0];
+                string _cardVal = _cardArr[1];
                 string str = _cardCat + "-" + _cardVal;
                 GameObject CardPrefab = Instantiate(GameModeManager.Inst.AllPrefabs.Find(x => x.name == "DicardedCard"));
                 CardPrefab.transform.SetParent(DiscardedCardParent.transform);

@@ -319,9 +319,9 @@ namespace Rummy
             SliderPointValue.minValue = 0;
             // The slider runs over whole step indices, 0 to count - 1, not over stake amounts. For
             // 5 server entries the range is 0..4.
-            SliderPointValue.maxValue = (float)NumberOfParts - 1;
+            SliderPointValue.maxValue = NumberOfParts - 1;
             SliderPointValue.minValue = 0;
-            SliderPointValue.maxValue = (float)NumberOfParts - 1;
+            SliderPointValue.maxValue = NumberOfParts - 1;
             for (int i = 0; i < NumberOfParts; i++)
             {
                 int round = i + 1;

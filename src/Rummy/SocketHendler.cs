@@ -94,8 +94,7 @@ namespace Rummy
             {
                 foreach(var str in (Dictionary<string,object>) a[0])
                 {
-                    object value = (object)str.Value;
-                    JSONObject encData = new JSONObject(value.ToString());
+                    object value = str.Value;
 
                     string plainData = AESDecrypt(value.ToString(), ENCKEY, ENCIV).ToString().Trim(new char[] { '\"' });
                     JSONObject decData = new JSONObject(plainData);

@@ -44,9 +44,9 @@ namespace Rummy
         }
         internal void ShowRoundTimer(Vector3 scale)
         {
-            ((RectTransform)StartInstuctionForTimer.GetComponent<RectTransform>()).localScale = scale;
-            ((RectTransform)CenterInstructionForTimer.GetComponent<RectTransform>()).localScale = scale;
-            ((RectTransform)EndInstructionForTimer.GetComponent<RectTransform>()).localScale = scale;
+            StartInstuctionForTimer.GetComponent<RectTransform>().localScale = scale;
+            CenterInstructionForTimer.GetComponent<RectTransform>().localScale = scale;
+            EndInstructionForTimer.GetComponent<RectTransform>().localScale = scale;
             // The centre timer text is reset to "10" each time the round timer is shown.
             // SetTimerText overwrites it later.
             CenterInstructionForTimer.GetComponent<UnityEngine.UI.Text>().text = "10";
@@ -54,7 +54,7 @@ namespace Rummy
 
         internal void ShowTempTimer(Vector3 scale)
         {
-            ((RectTransform)tempTimerText.GetComponent<RectTransform>()).localScale = scale;
+            tempTimerText.GetComponent<RectTransform>().localScale = scale;
         }
 
         internal void SetTimerText(string msg)
@@ -164,7 +164,7 @@ namespace Rummy
                     }
                     PlayerController.Inst.ClearPlayingForNewRound();
                     PlayingUI.Inst.EnablePlayingBtn(false);
-                    ((RectTransform)WinFooter.GetComponent<RectTransform>()).localScale = Vector3.one;
+                    WinFooter.GetComponent<RectTransform>().localScale = Vector3.one;
                     string pv = data.GetField("pv").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
                     tempTimerText.transform.localScale = Vector3.one;
                     if (GlobalClass.Inst.typeOfRummy.Equals(TypeOfRummy.POOL_RUMMY) && tst.Equals("roundWinnerDeclared"))
@@ -226,7 +226,7 @@ namespace Rummy
                             case TypeOfRummy.POOL_RUMMY:
                                 if (GlobalClass.Inst.gameMode == GameMode.PLAYWITHFRIEND)
                                 {
-                                    ((RectTransform)WinFooter.GetComponent<RectTransform>()).localScale = Vector3.zero;
+                                    WinFooter.GetComponent<RectTransform>().localScale = Vector3.zero;
                                 }
                                 tempTimerText.transform.localScale = Vector3.zero;
                                 break;
@@ -239,7 +239,7 @@ namespace Rummy
                             case TypeOfRummy.RAISE_RUMMY:
                                 if (GlobalClass.Inst.gameMode == GameMode.PLAYWITHFRIEND && PlayerController.Inst.AnySeatEmpty())
                                 {
-                                    ((RectTransform)WinFooter.GetComponent<RectTransform>()).localScale = Vector3.zero;
+                                    WinFooter.GetComponent<RectTransform>().localScale = Vector3.zero;
                                 }
                                 break;
                             case TypeOfRummy.CLASSIC:
@@ -271,7 +271,7 @@ namespace Rummy
                 else
                 {
                     CloseBtn.transform.localScale = Vector3.one;
-                    ((RectTransform)WinFooter.GetComponent<RectTransform>()).localScale = Vector3.zero;
+                    WinFooter.GetComponent<RectTransform>().localScale = Vector3.zero;
                 }
                 // Bottom lines from the previous showing are destroyed here, before SetCelldata
                 // builds new ones for this board. Without this, lines would pile up across rounds.
@@ -549,7 +549,7 @@ namespace Rummy
             // userChips must parse as a float. This call is outside the try block, so a bad value
             // throws out to the caller's handler.
             float chipsInt = float.Parse(userChips, CultureInfo.InvariantCulture);
-            ((RectTransform)userCell.winlbl.GetComponent<RectTransform>()).localScale = Vector3.zero;
+            userCell.winlbl.GetComponent<RectTransform>().localScale = Vector3.zero;
 
             userCell.SetProfile(profilePath);
             bool isWinner = false;
@@ -573,13 +573,13 @@ namespace Rummy
                         if (WinnerIds.Count >= 2)
                         {
                             userCell.Result.GetComponent<Text>().text = "DRAW";
-                            ((RectTransform)userCell.winlbl.GetComponent<RectTransform>()).localScale = Vector3.one;
+                            userCell.winlbl.GetComponent<RectTransform>().localScale = Vector3.one;
                             userCell.ArrowIcon.GetComponent<UnityEngine.UI.Image>().sprite = GameModeManager.Inst.Table;
                         }
                         else
                         {
                             userCell.Result.GetComponent<Text>().text = "WON";
-                            ((RectTransform)userCell.winlbl.GetComponent<RectTransform>()).localScale = Vector3.one;
+                            userCell.winlbl.GetComponent<RectTransform>().localScale = Vector3.one;
                             userCell.ArrowIcon.GetComponent<UnityEngine.UI.Image>().sprite = GameModeManager.Inst.Table;
                         }
                     }
@@ -603,7 +603,7 @@ namespace Rummy
                             userStatus = "LOST";
                         }
                         userCell.Result.GetComponent<Text>().text = userStatus.ToUpper();
-                        ((RectTransform)userCell.winlbl.GetComponent<RectTransform>()).localScale = Vector3.zero;
+                        userCell.winlbl.GetComponent<RectTransform>().localScale = Vector3.zero;
                         userCell.ArrowIcon.GetComponent<UnityEngine.UI.Image>().sprite = GameModeManager.Inst.Table;
                     }
                 }
@@ -631,7 +631,7 @@ namespace Rummy
                         LeaveBtn.transform.localScale = Vector3.one;
                     }
                     userCell.Result.GetComponent<Text>().text = userStatus.ToUpper();
-                    ((RectTransform)userCell.winlbl.GetComponent<RectTransform>()).localScale = Vector3.zero;
+                    userCell.winlbl.GetComponent<RectTransform>().localScale = Vector3.zero;
                     userCell.ArrowIcon.GetComponent<UnityEngine.UI.Image>().sprite = GameModeManager.Inst.Table;
                 }
                 userCell.UserName.GetComponent<Text>().text = userName;
@@ -641,10 +641,10 @@ namespace Rummy
                     case TypeOfRummy.POINTS_RUMMY:
                         if (PlayerController.Inst.newGameTypeString == "newround")
                         {
-                            ((RectTransform)userCell.FinalScore.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
-                            ((RectTransform)userCell.TotalScore.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
-                            ((RectTransform)userCell.Points.GetComponent<RectTransform>()).localScale = Vector3.one;
-                            ((RectTransform)userCell.ChipsBg.GetComponent<RectTransform>()).localScale = Vector3.one;
+                            userCell.FinalScore.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+                            userCell.TotalScore.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+                            userCell.Points.GetComponent<RectTransform>().localScale = Vector3.one;
+                            userCell.ChipsBg.GetComponent<RectTransform>().localScale = Vector3.one;
 
                             userCell.FinalScore.GetComponent<Text>().text = totalScore;
                             userCell.Points.GetComponent<Text>().text = score;
@@ -652,10 +652,10 @@ namespace Rummy
                         }
                         else
                         {
-                            ((RectTransform)userCell.FinalScore.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
-                            ((RectTransform)userCell.TotalScore.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
-                            ((RectTransform)userCell.Points.GetComponent<RectTransform>()).localScale = Vector3.one;
-                            ((RectTransform)userCell.ChipsBg.GetComponent<RectTransform>()).localScale = Vector3.one;
+                            userCell.FinalScore.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+                            userCell.TotalScore.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+                            userCell.Points.GetComponent<RectTransform>().localScale = Vector3.one;
+                            userCell.ChipsBg.GetComponent<RectTransform>().localScale = Vector3.one;
                             userCell.Points.GetComponent<Text>().text = totalScore;
                             userCell.Points.GetComponent<Text>().text = score;
                             userCell.TotalScore.GetComponent<Text>().text = totalScore;
@@ -680,10 +680,10 @@ namespace Rummy
                     case TypeOfRummy.CLASSIC:
                         if (PlayerController.Inst.newGameTypeString == "newround")
                         {
-                            ((RectTransform)userCell.FinalScore.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
-                            ((RectTransform)userCell.TotalScore.GetComponent<RectTransform>()).localScale = new Vector3(1f, 1f, 1f);
-                            ((RectTransform)userCell.Points.GetComponent<RectTransform>()).localScale = Vector3.one;
-                            ((RectTransform)userCell.ChipsBg.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
+                            userCell.FinalScore.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+                            userCell.TotalScore.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+                            userCell.Points.GetComponent<RectTransform>().localScale = Vector3.one;
+                            userCell.ChipsBg.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
                             // This header is shared by all rows and is rewritten for each row, so
                             // the last row decides it.
                             GameObject.Find("ChipsTitle").GetComponent<Text>().text = "TOTAL SCORE";
@@ -693,12 +693,12 @@ namespace Rummy
                         }
                         else
                         {
-                            ((RectTransform)userCell.FinalScore.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
-                            ((RectTransform)userCell.Points.GetComponent<RectTransform>()).localScale = Vector3.one;
-                            ((RectTransform)userCell.ChipsBg.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
+                            userCell.FinalScore.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+                            userCell.Points.GetComponent<RectTransform>().localScale = Vector3.one;
+                            userCell.ChipsBg.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
                             GameObject.Find("ChipsTitle").GetComponent<Text>().text = "AMOUNT";
-                            ((RectTransform)userCell.ChipsBg.GetComponent<RectTransform>()).localScale = Vector3.one;
-                            ((RectTransform)userCell.TotalScore.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
+                            userCell.ChipsBg.GetComponent<RectTransform>().localScale = Vector3.one;
+                            userCell.TotalScore.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
                             userCell.Points.GetComponent<Text>().text = totalScore;
                             userCell.Points.GetComponent<Text>().text = score;
                             userCell.TotalScore.GetComponent<Text>().text = totalScore;
@@ -718,16 +718,16 @@ namespace Rummy
                     case TypeOfRummy.POOL_RUMMY:
                         if (PlayerController.Inst.newGameTypeString == "newround")
                         {
-                            ((RectTransform)userCell.FinalScore.GetComponent<RectTransform>()).localScale = new Vector3(1f, 1f, 1f);
-                            ((RectTransform)userCell.Points.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
-                            ((RectTransform)userCell.ChipsBg.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
+                            userCell.FinalScore.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+                            userCell.Points.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+                            userCell.ChipsBg.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
                             userCell.FinalScore.GetComponent<Text>().text = totalScore;
                         }
                         else
                         {
-                            ((RectTransform)userCell.FinalScore.GetComponent<RectTransform>()).localScale = new Vector3(0f, 0f, 0f);
-                            ((RectTransform)userCell.Points.GetComponent<RectTransform>()).localScale = new Vector3(1f, 1f, 1f);
-                            ((RectTransform)userCell.ChipsBg.GetComponent<RectTransform>()).localScale = new Vector3(1f, 1f, 1f);
+                            userCell.FinalScore.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
+                            userCell.Points.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+                            userCell.ChipsBg.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
                             userCell.Points.GetComponent<Text>().text = totalScore;
                             if (chipsInt > 0)
                             {
@@ -766,16 +766,16 @@ namespace Rummy
                             // wild card's number, except cards of suit "j".
                             if (cardNum == WildCardNum && cardsuit != "j")
                             {
-                                ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>()).localScale = Vector3.one;
+                                userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.one;
 
                             }
                             else
                             {
-                                ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>()).localScale = Vector3.zero;
+                                userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.zero;
                             }
                             userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<UnityEngine.UI.Image>().sprite = ITLIONGC.Inst.GetSprite(cardName.ToString());
                             seat += num2;
-                            ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<RectTransform>()).localPosition = new Vector3(seat, ((RectTransform)userCell.CardsRect.GetComponent<RectTransform>()).localPosition.y, ((RectTransform)userCell.CardsRect.GetComponent<RectTransform>()).localPosition.z);
+                            userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(seat, userCell.CardsRect.GetComponent<RectTransform>().localPosition.y, userCell.CardsRect.GetComponent<RectTransform>().localPosition.z);
                             group.Add(userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject);
                             num2 = 14f;
                             k++;
@@ -800,16 +800,16 @@ namespace Rummy
 
                             if (cardNum == WildCardNum && cardsuit != "j")
                             {
-                                ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>()).localScale = Vector3.one;
+                                userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.one;
 
                             }
                             else
                             {
-                                ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>()).localScale = Vector3.zero;
+                                userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.zero;
                             }
                             userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<UnityEngine.UI.Image>().sprite = ITLIONGC.Inst.GetSprite(cardName.ToString());
                             seat += num2;
-                            ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<RectTransform>()).localPosition = new Vector3(seat, ((RectTransform)userCell.CardsRect.GetComponent<RectTransform>()).localPosition.y, ((RectTransform)userCell.CardsRect.GetComponent<RectTransform>()).localPosition.z);
+                            userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(seat, userCell.CardsRect.GetComponent<RectTransform>().localPosition.y, userCell.CardsRect.GetComponent<RectTransform>().localPosition.z);
                             group.Add(userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject);
                             num2 = 14f;
                             k++;
@@ -833,16 +833,16 @@ namespace Rummy
 
                             if (cardNum == WildCardNum && cardsuit != "j")
                             {
-                                ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>()).localScale = Vector3.one;
+                                userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.one;
 
                             }
                             else
                             {
-                                ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>()).localScale = Vector3.zero;
+                                userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.zero;
                             }
                             userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<UnityEngine.UI.Image>().sprite = ITLIONGC.Inst.GetSprite(cardName.ToString());
                             seat += num2;
-                            ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<RectTransform>()).localPosition = new Vector3(seat, ((RectTransform)userCell.CardsRect.GetComponent<RectTransform>()).localPosition.y, ((RectTransform)userCell.CardsRect.GetComponent<RectTransform>()).localPosition.z);
+                            userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(seat, userCell.CardsRect.GetComponent<RectTransform>().localPosition.y, userCell.CardsRect.GetComponent<RectTransform>().localPosition.z);
                             group.Add(userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject);
                             num2 = 14f;
                             k++;
@@ -867,16 +867,16 @@ namespace Rummy
 
                         if (cardNum == WildCardNum && cardsuit != "j")
                         {
-                            ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>()).localScale = Vector3.one;
+                            userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.one;
 
                         }
                         else
                         {
-                            ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>()).localScale = Vector3.zero;
+                            userCell.CardsRect.gameObject.transform.GetChild(k).transform.GetChild(0).GetComponent<RectTransform>().localScale = Vector3.zero;
                         }
                         userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<UnityEngine.UI.Image>().sprite = ITLIONGC.Inst.GetSprite(cardName.ToString());
                         seat += num2;
-                        ((RectTransform)userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<RectTransform>()).localPosition = new Vector3(seat, ((RectTransform)userCell.CardsRect.GetComponent<RectTransform>()).localPosition.y, ((RectTransform)userCell.CardsRect.GetComponent<RectTransform>()).localPosition.z);
+                        userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(seat, userCell.CardsRect.GetComponent<RectTransform>().localPosition.y, userCell.CardsRect.GetComponent<RectTransform>().localPosition.z);
                         group.Add(userCell.CardsRect.gameObject.transform.GetChild(k).transform.gameObject);
                         num2 = 14f;
                         k++;
@@ -944,7 +944,7 @@ namespace Rummy
             {
                 MonoBehaviour.print("<Color=red>UserCell Exception       ></Color>" + e.ToString());
             }
-            ((RectTransform)userCell.GetComponent<RectTransform>()).localScale = Vector3.one;
+            userCell.GetComponent<RectTransform>().localScale = Vector3.one;
         }
         /// <summary>
         /// Draws a coloured line under a group of cards and records it in BotomList, so the next
@@ -1052,7 +1052,7 @@ namespace Rummy
             // below from the scale passed in.
             if (name.Equals("LastDeal"))
             {
-                ((RectTransform)GetComponent<RectTransform>()).localScale = Vector3.zero;
+                GetComponent<RectTransform>().localScale = Vector3.zero;
             }
             
             // Playing buttons are re-enabled and chip-cut markers are hidden only when the winning
@@ -1065,8 +1065,8 @@ namespace Rummy
                     PlayerController.Inst.playerList[i].ShowChipsToCut(Vector3.zero);
                 }
             }
-            ((RectTransform)transform.parent.GetComponent<RectTransform>()).localScale = scale;
-            ((RectTransform)GetComponent<RectTransform>()).localScale = scale;
+            transform.parent.GetComponent<RectTransform>().localScale = scale;
+            GetComponent<RectTransform>().localScale = scale;
              // Opening or closing the board stops the repeated user-status check.
              GameModeManager.Inst.CancelInvoke("CheckUserStatus");
 
