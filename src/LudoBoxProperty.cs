@@ -309,24 +309,24 @@ public class LudoBoxProperty : MonoBehaviour {
     /// ones around child 1.
     /// </summary>
     public void SetPositionForHomeAdventure() {
-        float tempY = 0f;
+        float completedX = 0f;
         float x = 0f;
         float firstX1 = transform.GetChild(0).position.x;
         float firstY1 = transform.GetChild(0).position.y;
 
-        float tempX = 0f;
+        float unfinishedY = 0f;
         float y = 0f;
         float firstX2 = transform.GetChild(1).position.x;
         float firstY2 = transform.GetChild(1).position.y;
         y = firstY2;
-        // tempX carries the y of child 0, not an x value; rows step down by 0.5 from there.
-        tempX = firstY1;
+        // Unfinished tokens' rows step down by 0.5 from the y of child 0.
+        unfinishedY = firstY1;
         for (int i = 0; i < PlayerAdd.Count; i++) {
             if (i % 2 == 0) {
                 x = firstX1 - 1;
-                tempY = firstX2 - 1;
+                completedX = firstX2 - 1;
                 if (i != 0) {
-                    tempX -= 0.5f;
+                    unfinishedY -= 0.5f;
                     y -= 0.5f;
                 }
                 // On each new row every earlier token is pushed up by half a row step, keeping the
@@ -337,18 +337,18 @@ public class LudoBoxProperty : MonoBehaviour {
                 // A lone last token of an odd count is centred instead of placed on the left.
                 if (i == PlayerAdd.Count - 1 && PlayerAdd.Count % 2 != 0) {
                     x = firstX1;
-                    tempY = firstX2;
+                    completedX = firstX2;
                 }
             }
             else {
-                tempY = firstX2 + 1;
+                completedX = firstX2 + 1;
                 x = firstX1 + 1;
             }
             if (!PlayerAdd[i].roundCompleted) {
-                PlayerAdd[i].transform.position = new Vector3(x, tempX, transform.GetChild(0).position.z);
+                PlayerAdd[i].transform.position = new Vector3(x, unfinishedY, transform.GetChild(0).position.z);
             }
             else {
-                PlayerAdd[i].transform.position = new Vector3(tempY, y, transform.GetChild(0).position.z);
+                PlayerAdd[i].transform.position = new Vector3(completedX, y, transform.GetChild(0).position.z);
             }
         }
     }

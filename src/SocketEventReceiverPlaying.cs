@@ -77,7 +77,7 @@ public class SocketEventReceiverPlaying : MonoBehaviour
         }
 
         LudoMatchController.Inst.SETUP_Player();
-        if ((int)GS.Inst.gameMode == 0)
+        if (GS.Inst.gameMode == GameMode.CLASSIC)
         {
             UIManager.Inst.PartnerFlag.SetActive(false);
         }
