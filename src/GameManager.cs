@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
     public GameObject counterParent;
     public JSONObject KillDataAll = new JSONObject();
     public bool Istablelock = true;
-    public bool IsOpenPopup = true;
+    public bool IsMenuClosed = true;
 
     [Header("Light Color")]
     public Color Red;
@@ -79,7 +79,7 @@ public class GameManager : MonoBehaviour
     {
         // Back key acts only while the loading screen is not at full scale, the table is locked
         // and popups are allowed.
-        if (Input.GetKeyDown(KeyCode.Escape) && LudoLoading.Inst.gameObject.transform.localScale != Vector3.one && Istablelock && IsOpenPopup)
+        if (Input.GetKeyDown(KeyCode.Escape) && LudoLoading.Inst.gameObject.transform.localScale != Vector3.one && Istablelock && IsMenuClosed)
         {
             OnclickDeviceBack(true);
         }

@@ -83,13 +83,11 @@ public class UIManager : MonoBehaviour
             }
             iTween.ScaleTo(Menu.transform.GetChild(2).gameObject, iTween.Hash("x", 0,
                 "y", 0, "z", 0, "time", 0.1f, "easetype", iTween.EaseType.easeOutExpo));
-            // IsOpenPopup ends up true after closing and false after opening, the reverse of what
-            // the name suggests; callers rely on it as set here.
-            GameManager.Inst.IsOpenPopup = true;
+            GameManager.Inst.IsMenuClosed = true;
         }
         else
         {
-            GameManager.Inst.IsOpenPopup = false;
+            GameManager.Inst.IsMenuClosed = false;
             iTween.ScaleTo(Menu.transform.GetChild(2).gameObject, iTween.Hash("x", 1,
                 "y", 1, "z", 1, "time", 0.1f, "easetype", iTween.EaseType.easeOutExpo));
             Menu.transform.GetChild(1).GetComponent<Button>().interactable = true;
