@@ -25,7 +25,7 @@ public class LudoDice : MonoBehaviour {
     public void RollDice() {
         // Only sends a roll in the roll step, outside auto play, on this player's turn and while
         // more than 3 percent of the timer remains.
-        if (mc.gamePlaystep == GamePlay.RollDice && !mc.AutoTurn && myTurn && LudoGS.Inst.runningSecond > 0.03f) {
+        if (mc.gamePlaystep == GamePlay.RollDice && !mc.AutoTurn && myTurn && LudoGS.Inst.remainingTurnFraction > 0.03f) {
             // The step moves on before the reply so repeated taps cannot send a second roll.
             mc.gamePlaystep = GamePlay.PlayerMovement;
             // If no reply comes within two seconds the preloader appears; StopDiceEvent cancels
@@ -185,7 +185,7 @@ public class LudoDice : MonoBehaviour {
     IEnumerator ActiveTimer() {
         timer.fillAmount = 1f;
         timer.color = new Color32(115, 255, 0, 191);
-        LudoGS.Inst.runningSecond = 0;
+        LudoGS.Inst.remainingTurnFraction = 0;
         // The countdown resumes from mc.timerstart, so a nonzero start shows time already spent;
         // with a 30 second total, 22.5 elapsed gives a fill of 0.25 and turns the timer red.
         float t = mc.timerstart;
@@ -193,9 +193,9 @@ public class LudoDice : MonoBehaviour {
         while (t <= LudoGS.Inst.totalSecond) {
             t += Time.deltaTime;
             timer.fillAmount = 1 - (t / LudoGS.Inst.totalSecond);
-            // runningSecond stores the remaining fraction from 1 to 0, not seconds; RollDice
+            // The remaining fraction runs from 1 to 0; RollDice
             // compares it against 0.03.
-            LudoGS.Inst.runningSecond = timer.fillAmount;
+            LudoGS.Inst.remainingTurnFraction = timer.fillAmount;
             if (timer.fillAmount <= 0.25f) {
                 timer.color = new Color32(255, 25, 0, 191);
             }

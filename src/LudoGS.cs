@@ -13,7 +13,7 @@ public class LudoGS : MonoBehaviour {
     public AudioClip DiceRoll, MoveToken, UserTurn, TokenKill, TokenSafe, ReachHome, WinnerCheer;
     public Sprite ReloadDice;
     public float totalSecond;
-    public float runningSecond;
+    public float remainingTurnFraction;
     public int lastdicenumber;
 
     /// <summary>
@@ -21,7 +21,7 @@ public class LudoGS : MonoBehaviour {
     /// </summary>
     void Awake() {
         Inst = this;
-        runningSecond = 0;
+        remainingTurnFraction = 0;
         totalSecond = 30;
         lastdicenumber = 0;
     }

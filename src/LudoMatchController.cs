@@ -345,7 +345,7 @@ public class LudoMatchController : MonoBehaviour
         OnStopCoroutine();
         movement_property = MovementProperty.Simple;
         gamePlaystep = GamePlay.None;
-        LudoGS.Inst.runningSecond = 0f;
+        LudoGS.Inst.remainingTurnFraction = 0f;
         OnSetPlayerSize();
 
         for (int i = 0; i < bc.home_controller.Count; i++)
@@ -361,7 +361,7 @@ public class LudoMatchController : MonoBehaviour
         stopMoveEvent();
         movement_property = MovementProperty.Simple;
         gamePlaystep = GamePlay.None;
-        LudoGS.Inst.runningSecond = 0f;
+        LudoGS.Inst.remainingTurnFraction = 0f;
         OnSetPlayerRing(false);
         OnSetPlayerSize();
 

@@ -108,7 +108,7 @@ public class LudoPlayer : MonoBehaviour
         // A tap counts only after 0.15 s of running time, in the Move phase, on a movable token
         // and not on a third six; gamePlaystep is switched to PassTurn at once so a second tap
         // cannot send a second move.
-        if (LudoGS.Inst.runningSecond > 0.15f && playerHome.movemnt_type == MovementType.Move && movement_able && mc.gamePlaystep == GamePlay.PlayerMovement  && !GS.Inst.IsThirdSix)
+        if (LudoGS.Inst.remainingTurnFraction > 0.15f && playerHome.movemnt_type == MovementType.Move && movement_able && mc.gamePlaystep == GamePlay.PlayerMovement  && !GS.Inst.IsThirdSix)
         {
             mc.gamePlaystep = GamePlay.PassTurn;
 
