@@ -2,7 +2,6 @@ using DG.Tweening;
 using System.Linq;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
