@@ -21,9 +21,10 @@ namespace UnityEngine
         public static AssetBundle LoadFromFile(string path)
         {
             if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
-            if (!loaded.Add(Path.GetFullPath(path))) { Debug.LogError("The AssetBundle '" + path + "' is already loaded."); return null; }
+            string fullPath = Path.GetFullPath(path);
+            if (!loaded.Add(fullPath)) { Debug.LogError("The AssetBundle '" + path + "' is already loaded."); return null; }
             var lines = File.ReadAllLines(path).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
-            return new AssetBundle { scenes = lines, name = Path.GetFileName(path), path = Path.GetFullPath(path) };
+            return new AssetBundle { scenes = lines, name = Path.GetFileName(path), path = fullPath };
         }
 
         public void Unload(bool unloadAllLoadedObjects) => loaded.Remove(path);
