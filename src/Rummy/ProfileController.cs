@@ -119,7 +119,7 @@ namespace Rummy
      
 
             // This overwrites the name set from Data above, so the displayed name comes from the
-            // cached user profile.
+            // cached user profile, which a rename keeps up to date.
             editName.text = GameManager.Inst._userProfile.UserName;
 
             GameWon.text = Data.GetField("tWon").ToString();
@@ -180,6 +180,7 @@ namespace Rummy
                 editBtn.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
                 submitBtn.transform.localScale = Vector3.zero;
                 DashBoard.Inst.UserTxt.text = editName.text;
+                GameManager.Inst._userProfile.UserName = editName.text;
             }
             else
             {

@@ -259,6 +259,11 @@ namespace Games.Tests
             Assert.Equal(Vector3.zero, Scale("submitBtn"));
             Do("call ProfileController CloseBtn");
             Assert.Equal(Vector3.zero, Scale("ProfileControllerScreen"));
+            // Reopened, the profile and the leaderboard's own row show the new name.
+            Do("call Setting MyAccount");
+            Server("MP", MyProfile.Replace("'Meera'", "'Meera K'"));
+            Server("LB", "{'resp':" + Ranking.Replace("'Meera'", "'Meera K'") + "}");
+            Assert.Equal(new[] { "Meera K", "Meera K" }, new[] { Shown("updatePlayerName"), Obj("UserLeaderBoardData").GetComponent<LeaderBoardData>().UserNametxt.text });
         }
 
         [Fact]
