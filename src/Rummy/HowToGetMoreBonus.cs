@@ -67,7 +67,7 @@ namespace Rummy
 
         /// <summary>
         /// Highlights box a in green and greys the rest. An a outside the child range greys every
-        /// box. A box greyed here is not given its text colour back when it turns green later.
+        /// box. The green box's text gets back the white the boxes start with.
         /// </summary>
         public void SetDailyStreakImage(int a)
         {
@@ -76,6 +76,7 @@ namespace Rummy
                 if (a == i)
                 {
                     DailyStreakPercentageImageList[i].GetComponent<Image>().sprite = Resources.Load(GlobalClass.SpriteFolder + "box_green", typeof(Sprite)) as Sprite;
+                    DailyStreakPercentageImageList[i].transform.Find("PercentageValue").GetComponent<Text>().color = Color.white;
                 }
                 else
                 {
@@ -95,6 +96,7 @@ namespace Rummy
                 if (a == i)
                 {
                     InvitedBonusPercentageImageList[i].GetComponent<Image>().sprite = Resources.Load(GlobalClass.SpriteFolder + "box_green", typeof(Sprite)) as Sprite;
+                    InvitedBonusPercentageImageList[i].transform.Find("PercentageValue").GetComponent<Text>().color = Color.white;
                 }
                 else
                 {

@@ -421,6 +421,9 @@ namespace Games.Tests
             Assert.Equal(Vector3.one, Scale("Shadow"));
             Do("call DailyBonusSpinner CloseDailySpinnerBonus");
             Assert.Equal(Vector3.zero, Scale("DailyBonusSpinnerScreen"));
+            // A greyed box that turns green gets back the white text the boxes start with.
+            Server("CDB", Wheel.Replace("'dsBonus':3", "'dsBonus':2"));
+            Assert.Equal(Color.white, Obj("DailyStreakBg").transform.Find("Box1/PercentageValue").GetComponent<Text>().color);
         }
 
         [Fact]
