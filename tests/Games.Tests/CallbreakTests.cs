@@ -406,6 +406,9 @@ namespace Games.Tests
             Assert.True(ring.gameObject.activeSelf);
             p.Command("wait 1");
             Assert.False(ring.gameObject.activeSelf);
+            Server("USER_BID_TURN_STARTED", """{"seatIndex":1,"time":10,"userId":"u101"}""");
+            Server("REJOIN", """{"roundTableData":{"tableId":"T-77","tableState":"BID_ROUND_STARTED","currentRound":3,"turnCardSequence":"N","currentTurn":"u310","Timer":10,"tt":10,"turnCurrentCards":[],"seats":[]},"players":[],"historyData":{}}""");
+            Assert.False(Shown("bidPanel"));
         }
 
         [Fact]

@@ -442,9 +442,9 @@ namespace CallBreak.Socket
             gameState = (GameState)Enum.Parse(typeof(GameState), rejoinData.roundTableData.tableState);
             Debug.Log(string.Format("<color=green> CurrentTurnSeatindex => {0} </color>",gameController.CurrentTurnSeatIndex));
             Debug.Log(string.Format("<color=green> gameController.ThisPlayer.PlayerIndex => {0} </color>",gameController.ThisPlayer.PlayerIndex));
-            // The bid screen is kept only during bidding, and only opens if the current turn is
-            // this player's.
-            if (gameState != GameState.BID_ROUND_STARTED)
+            // The bid screen is open only during bidding, and only if the current turn is this
+            // player's.
+            if (gameState != GameState.BID_ROUND_STARTED || gameController.CurrentTurnSeatIndex != gameController.ThisPlayer.PlayerIndex)
             {
                 BidController.Instance.CloseBidSelectionScreen();
             }
