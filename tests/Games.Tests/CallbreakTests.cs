@@ -384,6 +384,7 @@ namespace Games.Tests
             Deal("S 14", "S 3", "D 12", "D 2", "H 5");
             Turn(0, "N");
             Thrown(0, "D 9");
+            Server("ROUND_TIMER_STARTED", """{"timer":3,"round":2,"msg":"Follow suit. Spades are trump."}""");
             p.Command("pause");
             p.Command("resume");
             Server("REJOIN", """{"roundTableData":{"tableId":"T-77","tableState":"ROUND_STARTED","totalPlayers":4,"maxSeat":4,"currentRound":2,"turnCardSequence":"Diamond","currentTurn":"u101","Timer":10,"tt":15,"turnCurrentCards":["D 9","U 0","C 5","D 13"],"seats":[]},"players":[""" +
@@ -399,6 +400,7 @@ namespace Games.Tests
             Assert.Equal("Diamond9 Club5 Diamond13", string.Join(" ", new[] { 3, 1, 2 }.Select(i => Obj("ThrowSpot" + i).transform.GetChild(0).name)));
             Assert.Equal(3, BoardController.Instance.CardsInBoard.Count);
             Assert.Equal("D 12 D 2", Enabled);
+            Assert.False(Shown("LockedTableBG"));
             var ring = GameController.Instance.ThisPlayer.TimerTurnImage;
             Assert.True(ring.gameObject.activeSelf);
             Assert.InRange(ring.fillAmount, 0.9f, 0.99f);

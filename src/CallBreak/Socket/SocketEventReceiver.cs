@@ -477,6 +477,7 @@ namespace CallBreak.Socket
                             // hand leaves the shown cards untouched.
                             if(rejoinData.players[i].currentCards.Count > 0)
                             {
+                                MessageController.Instance.HideTips();
                                 EventManager.Instance.showMyCards.data.cards = new System.Collections.Generic.List<string>(rejoinData.players[i].currentCards);
                                 CardManager.Instance.CardGenerate();
                             }
