@@ -37,6 +37,7 @@ namespace Jalvatix
         private LinePrefab lineScript;
         private EnemyLinePrefab enemylineScript;
         GameObject line;
+        private Coroutine idleCoroutine, healthCoroutine;
         
         private void Update()
         {
@@ -228,8 +229,8 @@ namespace Jalvatix
         {
             if (numberOfAttacksUsed > 0)//is armed
             {
-                StopCoroutine(CheckIdleTime());
-                StopCoroutine(HealthIncreaseCounter());
+                if (idleCoroutineStarted) StopCoroutine(idleCoroutine);
+                if (healthCoroutineStarted) StopCoroutine(healthCoroutine);
                 idleState = false;
                 canUpgradeHealth = false;
                 healthCoroutineStarted = false;
@@ -241,12 +242,12 @@ namespace Jalvatix
             }
             if (idleState && !idleCoroutineStarted)//idle and unarmed
             {
-                    StartCoroutine(CheckIdleTime());
+                    idleCoroutine = StartCoroutine(CheckIdleTime());
                     idleCoroutineStarted = true;
             }
             if( canUpgradeHealth && numberOfAttacksUsed == 0 && !healthCoroutineStarted)
             {//increase health
-                   StartCoroutine (HealthIncreaseCounter());
+                   healthCoroutine = StartCoroutine (HealthIncreaseCounter());
                 healthCoroutineStarted = true;
             }
         }

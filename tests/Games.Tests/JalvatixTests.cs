@@ -391,6 +391,9 @@ namespace Games.Tests
             Assert.Equal((start + 1, start), (Health("Tower2"), Health("Tower1")));
             Do("wait 1.5");
             Assert.Equal(start + 2, Health("Tower2"));
+            Line("Tower2", "Tower5");
+            Do("wait 1.5");
+            Assert.Equal(start + 2, Health("Tower2"));
         }
 
         [Fact]
