@@ -525,13 +525,13 @@ public class LudoMatchController : MonoBehaviour
 
         // After a win with rematch offered, shows on the winner screen that the leaving seat
         // declined to play again.
-        if(GameManager.Inst.IsGameWin && EventManager.Instance.getSPData.data._id != EventManager.Instance.getLTData.data.userId && EventManager.Instance.getWDData.data.rematch)
+        if(GameManager.Inst.IsGameWin && EventManager.Instance.getSPData.data._id != GameManager.Inst.GetPlayerSetIndex(rp).PlayerID && EventManager.Instance.getWDData.data.rematch)
         {
             for(int i = 0; i < WinnerScreen.Inst.wonUsers.Count; i++)
             {
-                if (WinnerScreen.Inst.wonUsers[i].GetComponent<RematchMessage>().userSeatIndex.text == EventManager.Instance.getLTData.data.seatIndex.ToString())
+                if (WinnerScreen.Inst.wonUsers[i].GetComponent<RematchMessage>().userSeatIndex.text == rp.ToString())
                 {
-                    WinnerScreen.Inst.wonUsers[i].GetComponent<RematchMessage>().SetMessageData(EventManager.Instance.getLTData.data.seatIndex.ToString(), "Couldn't want to play again");
+                    WinnerScreen.Inst.wonUsers[i].GetComponent<RematchMessage>().SetMessageData(rp.ToString(), "Couldn't want to play again");
                     WinnerScreen.Inst.wonUsers[i].SetActive(true);
                 }
             }

@@ -346,7 +346,9 @@ namespace Games.Tests
             Do("server {'en':'LT','data':{'seatIndex':2,'userId':'u2','isLeft':true}}");
             Assert.True(Obj("Home2").transform.Find("UserLeftIcon").gameObject.activeSelf);
             Assert.Equal(Vector3.zero, Get<LudoHomeController>("Home2").PlayerProfile.transform.localScale);
+            Do("server {'en':'WD','data':{'playerInfo':[{'w':1,'chips':20,'userName':'Me','profilePic':'avatar1','seatIndex':0,'score':'0','status':'firstwinner','_id':'u1'},{'w':0,'chips':10,'userName':'Dan','profilePic':'avatar4','seatIndex':3,'score':'0','status':'loser','_id':'u4'}],'rematch':true,'gameEndReason':''}}");
             Do("server {'en':'RU','data':{'seatIndex':3}}");
+            Assert.True(Obj("Player2LoserBubble").activeSelf);
             Assert.Equal("Waiting...", Text("UserName3"));
             Assert.False(Obj("Home3").transform.Find("UserLeftIcon").gameObject.activeSelf);
             Assert.Equal(new[] { 0 }, GameManager.Inst.ActivePlayerList.Select(p => p.SeatIndex));
