@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,7 +21,7 @@ public class GlobalTimer : MonoBehaviour
     {
         Debug.Log("TIme => " + time);
         CancelInvoke("UpdateTime");
-        timeOffset = float.Parse(time);
+        timeOffset = float.Parse(time, CultureInfo.InvariantCulture);
         InvokeRepeating("UpdateTime", 0, 1f);
 
     }

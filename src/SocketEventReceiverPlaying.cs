@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using UnityEngine.UI;  
@@ -268,7 +269,7 @@ public class SocketEventReceiverPlaying : MonoBehaviour
 
         if (CallbackTarget.Instance.signUpData.game_type_name == "pointGame")
         {
-            GlobalTimer.Instance.StartTimer(getRJTGTIData.data.gameTimer.remainingTimer.ToString());
+            GlobalTimer.Instance.StartTimer(getRJTGTIData.data.gameTimer.remainingTimer.ToString(CultureInfo.InvariantCulture));
         }
 
         GetGTIData GetGTI = new GetGTIData();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -222,6 +223,11 @@ namespace Games.Tests
             Do("wait 2");
             Assert.Equal("00:14", Text("Time"));
             Assert.True(SoundManager.Inst.tikTikSound.isPlaying);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Do("server {'en':'MAIN_GAME_TIMER_START','data':{'timer':{'waitingTimer':17.5}}}", "wait 0.05"); }
+            finally { CultureInfo.CurrentCulture = culture; }
+            Assert.Equal("00:17", Text("Time"));
         }
 
         [Fact]
