@@ -127,8 +127,9 @@ namespace Rummy
                         PlayerController.Inst.ShowOpenGlow(false);
                         PlayerController.Inst.ShowCloseGlow(false);
 
-                        // Unlike the open pile, the close pile pick leaves the state unchanged
-                        // here, so it stays CardPick until something else changes it.
+                        // As with the open pile, the state leaves CardPick before the request is
+                        // sent, so a second tap cannot send a second pick.
+                        PlayerController.Inst._gameState = GameState.CardDiscard;
                         SocketHendler.Inst.SendData(SocketEventManager.Inst.PFCD());
                     }
                     else if (PlayerController.Inst._gameState.Equals(GameState.TurnPass) ||

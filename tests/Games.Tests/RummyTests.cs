@@ -256,6 +256,9 @@ namespace Games.Tests
             Do("call CardController#openCard OnPointerDown", "wait 0.2");
             Assert.Equal("Oops! You cannot PICK a discarded JOKER card", Alert);
             Assert.DoesNotContain("PFOD", Sent);
+            // One turn sends one pick: a second tap on the closed deck sends nothing.
+            Do("call CardController#closeCard OnPointerDown", "call CardController#closeCard OnPointerDown");
+            Assert.Equal(1, Count("client: req {\"en\":\"PFCD\""));
 
             Turn("101", 2, firstPick: true);
             Do("call CardController#openCard OnPointerDown");
