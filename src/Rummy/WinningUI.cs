@@ -324,12 +324,11 @@ namespace Rummy
                     string UserName = UserData[i].GetField("un").ToString().Trim(ELDAVEXConfig.Inst.trim_char_arry);
 
                     Debug.Log("UserName::" + UserName + " Rematch::" + isRematch + " UserId::" + GameManager.Inst._userProfile.UserId);
-                    // Outside pool and deals, the close button is hidden only for the local user
-                    // who did not choose a rematch. Each player in the loop overwrites the button
-                    // state, so the last matching row wins.
-                    if (GlobalClass.Inst.typeOfRummy != TypeOfRummy.POOL_RUMMY && GlobalClass.Inst.typeOfRummy != TypeOfRummy.DEALS_RUMMY)
+                    // Outside pool and deals, only the local user's own row decides the close
+                    // button: it is hidden when that user did not choose a rematch.
+                    if (GlobalClass.Inst.typeOfRummy != TypeOfRummy.POOL_RUMMY && GlobalClass.Inst.typeOfRummy != TypeOfRummy.DEALS_RUMMY && UserId == GameManager.Inst._userProfile.UserId)
                     {
-                        if (!isRematch && UserId == GameManager.Inst._userProfile.UserId)
+                        if (!isRematch)
                         {
                             CloseBtn.transform.localScale = Vector3.zero;
                         }

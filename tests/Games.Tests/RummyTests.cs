@@ -465,13 +465,15 @@ namespace Games.Tests
             Dealt();
             const string wd = "{\"tst\":\"winnerDeclared\",\"pv\":\"30\",\"win\":[\"2\"],\"wildCard\":\"l-12-0\",\"pi\":[" +
                 "{\"uid\":\"101\",\"un\":\"Asha\",\"s\":\"declare\",\"ps\":0,\"wc\":\"30\",\"dps\":0,\"tdps\":0,\"tScore\":0,\"pts\":0,\"si\":2,\"pp\":\"2\",\"dCards\":{\"pure\":[[\"k-4-0\",\"k-5-0\",\"k-6-1\"]],\"seq\":[],\"set\":[],\"dwd\":[\"c-2-0\"]}}," +
-                "{\"uid\":\"201\",\"un\":\"Bo\",\"s\":\"playing\",\"ps\":40,\"wc\":\"-40\",\"dps\":40,\"tdps\":40,\"tScore\":40,\"pts\":40,\"si\":0,\"pp\":\"1\",\"dCards\":{\"pure\":[],\"seq\":[],\"set\":[],\"dwd\":[\"k-1-0\",\"k-2-0\"]}}]}";
+                "{\"uid\":\"201\",\"un\":\"Bo\",\"s\":\"playing\",\"ps\":40,\"wc\":\"-40\",\"dps\":40,\"tdps\":40,\"tScore\":40,\"pts\":40,\"si\":0,\"pp\":\"1\",\"re_match\":true,\"dCards\":{\"pure\":[],\"seq\":[],\"set\":[],\"dwd\":[\"k-1-0\",\"k-2-0\"]}}]}";
             Server("WD", wd);
             Do("wait 10");
             var cells = WinningUi.Inst.UserCells;
             Assert.Equal(Vector3.one, WinningUi.Inst.transform.localScale);
             Assert.Equal(("Asha", "WON", "+30"), (Text(cells[0].UserName), Text(cells[0].Result), Text(cells[0].UserChips)));
             Assert.Equal(("Bo", "LOST", "-40"), (Text(cells[1].UserName), Text(cells[1].Result), Text(cells[1].UserChips)));
+            // My row decides the Close button, though Bo's rematch row comes last: I chose none, so it is hidden.
+            Assert.Equal(Vector3.zero, WinningUi.Inst.CloseBtn.transform.localScale);
             Assert.Equal("l-12", ((Image)Get(WinningUi.Inst, "LastGameJocker")).sprite.name);
             Do("call WinningUi OnClickCloseBtn");
             Assert.Equal(Vector3.zero, WinningUi.Inst.transform.localScale);
