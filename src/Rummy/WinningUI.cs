@@ -279,6 +279,12 @@ namespace Rummy
                 {
                     GameObject.Destroy(BotomList[i]);
                 }
+                // Rows from the previous showing are hidden too; SetCelldata shows each row it
+                // fills, so a board shows only its own players.
+                for (int i = 0; i < UserCells.Count; i++)
+                {
+                    UserCells[i].GetComponent<RectTransform>().localScale = Vector3.zero;
+                }
                 UserData = data.GetField("pi");
                 JSONObject win = data.GetField("win");
                 for (int i = 0; i < win.Count; i++)

@@ -484,6 +484,9 @@ namespace Games.Tests
             Do("wait 0.5");
             Assert.Equal("LastDeal", WinningUi.Inst.name);
             Assert.Equal(Vector3.one, WinningUi.Inst.transform.localScale);
+            // A board shows only its own players: one without Bo hides the row he had on the board before.
+            Server("LASTDEAL", wd.Substring(0, wd.IndexOf(",{\"uid\":\"201\"")) + "]}");
+            Assert.Equal(Vector3.zero, cells[1].transform.localScale);
         }
 
         [Fact]
