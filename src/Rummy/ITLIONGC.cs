@@ -84,11 +84,11 @@ namespace Rummy
 
             string[] numArray = num.ToString(CultureInfo.InvariantCulture).Split('.');
 
-            int var_part1 = numArray[0].Length;
+            int var_part1 = numArray[0].TrimStart('-').Length;
 
-            // Chooses the unit from the count of digits before the decimal point, so a leading
-            // minus sign adds one to that count. Four or five digits are thousands, six or seven
-            // are lakhs, eight or more are crores. Fewer than four digits fall through unscaled.
+            // Chooses the unit from the count of digits before the decimal point, not counting a
+            // leading minus sign. Four or five digits are thousands, six or seven are lakhs, eight
+            // or more are crores. Fewer than four digits fall through unscaled.
             if (var_part1 >= 4 && var_part1 < 6)  //Thousands
             {
                 int precision = (int)UnityEngine.Mathf.Pow(10, 1);

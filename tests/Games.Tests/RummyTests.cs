@@ -457,6 +457,9 @@ namespace Games.Tests
             Assert.Equal("1.5", SeatText(0, "UserChips"));
             Assert.Equal((780.0, 12345.0), (Me.Chips, Me.Rs));
             Assert.Equal("12.3", Text(PlayingUI.Inst.UserAccount.transform.Find("BalanceInfo/totalBalance").gameObject));
+            // A minus amount takes the unit its amount takes as a gain: -500 is not shown in thousands.
+            Server("UTC", "{\"si\":4,\"chips\":\"0\",\"totalCash\":\"0\",\"upc\":\"-500\"}");
+            Assert.Equal("-500", SeatText(2, "UserChips"));
         }
 
         [Fact]
