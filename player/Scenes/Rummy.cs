@@ -73,7 +73,9 @@ public static partial class GameScenes
         RummyOpen<Settings>();
         RummyPanel<GameInformation>();
         RummyPanel<GameSettingsSound>();
-        RummyPanel<ReportAProlem>();
+        var report = RummyPanel<ReportAProlem>();
+        // The category dropdown's pick goes to the form, as the inspector joins it.
+        report.transform.Find("IssueCategoryDropdown").gameObject.AddComponent<Dropdown>().onValueChanged.AddListener(_ => report.OnValueChangeOfCategory());
         RummyPanel<InviteFriend>();
         RummyOpen<AcceptOrReject>();
         RummyOpen<PreLoader>();

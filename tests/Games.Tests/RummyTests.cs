@@ -558,8 +558,10 @@ namespace Games.Tests
             Do("call ReportAProlem OnClickButton Submit");
             Assert.Equal(Vector3.one, ErrorMessage.Inst.transform.localScale);
             Assert.DoesNotContain("RAP", Sent);
-            ReportAProlem.Inst._dropDown.value = 1;
-            Do("call ReportAProlem OnValueChangeOfCategory", "type CommentsInputField Cards missing", "call ReportAProlem OnClickButton Submit");
+            // The pick alone hides the prompt.
+            Do("call Dropdown#IssueCategoryDropdown set_value 1");
+            Assert.Equal(Vector3.zero, ReportAProlem.Inst.SelectIssueTxt.transform.localScale);
+            Do("type CommentsInputField Cards missing", "call ReportAProlem OnClickButton Submit");
             Assert.Contains("client: req {\"en\":\"RAP\",\"data\":{\"category\":\"Cards\",\"msg\":\"Cards missing\"}}", Sent);
 
             Do("call Settings OnClickButton GameSetting");
