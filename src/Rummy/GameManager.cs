@@ -94,7 +94,7 @@ namespace Rummy
 
         /// <summary>
         /// Money as the table shows it (ITLIONGC.format): past three digits cut to one decimal of
-        /// thousands, lakhs or crores, with no unit: 12345 gives "12.3".
+        /// thousands, lakhs or crores, with its unit: 12345 gives "12.3K".
         /// </summary>
         internal string GetFormatedValue(double value)
         {

@@ -87,37 +87,37 @@ namespace Rummy
             int var_part1 = numArray[0].TrimStart('-').Length;
 
             // Chooses the unit from the count of digits before the decimal point, not counting a
-            // leading minus sign. Four or five digits are thousands, six or seven are lakhs, eight
-            // or more are crores. Fewer than four digits fall through unscaled.
+            // leading minus sign. Four or five digits are thousands (K), six or seven are lakhs
+            // (L), eight or more are crores (Cr). Fewer than four digits fall through unscaled.
             if (var_part1 >= 4 && var_part1 < 6)  //Thousands
             {
                 int precision = (int)UnityEngine.Mathf.Pow(10, 1);
                 // Floors after scaling to one decimal, so the value is truncated rather than
                 // rounded: 12,345 gives 123.45 after scaling, which floors to 123 and returns
-                // "12.3". The float cast drops precision on very large amounts.
+                // "12.3K". The float cast drops precision on very large amounts.
                 float numDec = Mathf.Floor((float)num / 1000 * precision);
                 double rounded = numDec / (double)precision;
-                string str = rounded.ToString();
+                string str = rounded.ToString() + "K";
                 return str;
             } 
             else if (var_part1 >= 6 && var_part1 < 8)  //Lakhs
             {
                 int precision = (int)UnityEngine.Mathf.Pow(10, 1);
                 // Same truncation in lakhs: 1,234,567 / 100000 * 10 = 123.4567, which floors to
-                // 123 and returns "12.3".
+                // 123 and returns "12.3L".
                 float numDec = Mathf.Floor((float)num / 100000 * precision);
                 double rounded = numDec / (double)precision;
-                string str = rounded.ToString();
+                string str = rounded.ToString() + "L";
                 return str;
             }
             else if (var_part1 >= 8)  //Crores
             {
                 int precision = (int)UnityEngine.Mathf.Pow(10, 1);
                 // Same truncation in crores: 250,000,000 / 10000000 * 10 = 250, which returns
-                // "25". No unit suffix is appended at any scale.
+                // "25Cr".
                 float numDec = Mathf.Floor((float)num / 10000000 * precision);
                 double rounded = numDec / (double)precision;
-                string str = rounded.ToString();
+                string str = rounded.ToString() + "Cr";
                 return str;
             }
 

@@ -651,10 +651,10 @@ namespace Games.Tests
         [Theory]
         [InlineData(999, "999")]
         [InlineData(12.346, "12.35")]
-        [InlineData(12345, "12.3")]
-        [InlineData(99999, "99.9")]
-        [InlineData(1234567, "12.3")]
-        [InlineData(250000000, "25")]
+        [InlineData(12345, "12.3K")]
+        [InlineData(99999, "99.9K")]
+        [InlineData(1234567, "12.3L")]
+        [InlineData(250000000, "25Cr")]
         public void C4_MoneyIsCutToOneDecimalOfThousandsLakhsOrCrores(double amount, string shown)
         {
             Lobby();

@@ -454,9 +454,9 @@ namespace Games.Tests
             Server("UPC", "{\"si\":4,\"upc\":\"290\",\"reason\":\"Collect Boot Value\",\"uid\":\"301\"}");
             Assert.Equal("500", SeatText(2, "UserChips"));
             Server("UTC", "{\"si\":2,\"chips\":\"780\",\"totalCash\":\"12345\",\"upc\":\"1500\"}");
-            Assert.Equal("1.5", SeatText(0, "UserChips"));
+            Assert.Equal("1.5K", SeatText(0, "UserChips"));
             Assert.Equal((780.0, 12345.0), (Me.Chips, Me.Rs));
-            Assert.Equal("12.3", Text(PlayingUI.Inst.UserAccount.transform.Find("BalanceInfo/totalBalance").gameObject));
+            Assert.Equal("12.3K", Text(PlayingUI.Inst.UserAccount.transform.Find("BalanceInfo/totalBalance").gameObject));
             // A minus amount takes the unit its amount takes as a gain: -500 is not shown in thousands.
             Server("UTC", "{\"si\":4,\"chips\":\"0\",\"totalCash\":\"0\",\"upc\":\"-500\"}");
             Assert.Equal("-500", SeatText(2, "UserChips"));
