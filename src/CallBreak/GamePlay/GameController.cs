@@ -353,11 +353,11 @@ namespace CallBreak.GamePlay
             {
                 if (AllavailablePlayers[i] != null)
                 {
-                    AllActivePlayers[i].checkMarkImg.color = redColor;
-                    AllActivePlayers[i].bidScore.color = Color.white;
+                    AllavailablePlayers[i].checkMarkImg.color = redColor;
+                    AllavailablePlayers[i].bidScore.color = Color.white;
                     Destroy(AllavailablePlayers[i].gameObject);
                 }
-                foreach (var item in AllActivePlayers[i].CardsforPlayer)
+                foreach (var item in AllavailablePlayers[i].CardsforPlayer)
                 {
                     Destroy(item);
                 }
