@@ -242,9 +242,9 @@ namespace Rummy
                 }
             }
 
-            // Defaults the selection to the first category; throws if Data was empty or the
+            // Defaults the selection to the first category; none when Data was empty or the
             // variant is classic, since then no ids were added.
-            _catid = CatidList[0];
+            _catid = CatidList.Count > 0 ? CatidList[0] : null;
         }
     }
 }
